@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CenterOfMass : MonoBehaviour {
+
+	public Vector2 CenterOfMassNew;
+
+	void Awake () 
+	{
+		GetComponent<Rigidbody2D>().centerOfMass = CenterOfMassNew;
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class MenuMissionBriefing : MonoBehaviour {
+	
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

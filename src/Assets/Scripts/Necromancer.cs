@@ -1,0 +1,342 @@
+using UnityEngine;
+
+public class Necromancer : MonoBehaviour {
+	
+	// Assign Layer to body parts and use "begin edge exclusive" melee weapons
+	public Collider2D[] CharacterColliders;
+	public PhysicsMaterial2D OriginalPhysicsMaterial;
+	public PhysicsMaterial2D PhysicsMaterialInRagDoll;
+	
+	private Properties PropertiesScript;
+		
+	private Transform WeaponObject;
+	private WieldedWeapon WeaponWieldedByEnemyScript; // use it to call functions on the enemies weapon
+	private tk2dSprite OwnSprite;
+	
+	private GameObject HeroObject;
+	private Hero HeroScript;
+	private GameObject Hero2Object;
+	private Hero Hero2Script;
+	private GameObject TargetHero;
+	
+	private EnemiesLauncher LauncherParent;
+	
+	private Transform HeadTransform;
+	private tk2dSprite HeadSprite;
+	private Transform LeftBoot;
+	private tk2dSprite LeftBootSprite;
+	private Transform RightBoot;
+	private tk2dSprite RightBootSprite;
+	
+	private Transform GauntletObject;
+	private tk2dSprite GauntletSprite;
+	
+	private Transform[] WeaponsArray;
+	private WieldedWeapon[] WeaponScriptsArray;
+	private bool AlreadyWieldingWeapon;
+	
+	public tk2dSprite[] OfficerSprites;
+	private bool IsOfficer;
+	
+	private float TakeDamageCounter;
+	private float TakeDamageCounterMax = 0.5f;
+	private bool TakingDamage;
+	private Color OriginalColor;
+	private Color TakingDamageColor = new Color(255,0,0,255);
+	
+	private float DeadCounter;
+	private float DeadCounterMax = 5.0f;
+	private bool IsDead;
+		
+	private float DecisionCounter;
+	private float DecisionCounterMax = 2.5f;
+	private int IndexInArray;
+	
+	private float DifficultyMultiplier = 0.9f;
+	
+	private float ScaleMultiplier = 1.0f;
+	
+	private float HP;
+	private float HPMax;
+	
+	private ActivateTheRightLevel ActivateTheRightLevelScript;
+	
+	private bool ForcedDirectionActive;
+	
+	void Start () {
+		SetStartVars();
+	}
+	
+	void Update () {
+		if (!IsDead) {
+			if (!ForcedDirectionActive) {
+				CheckForTargetHeroDirection();
+			}
+			TakeDamageCounterHandler();
+		}
+		
+		DecisionHandler();
+	}
+	
+	void OnEnable () {
+		// reset values
+		Transform[] childTransforms = GetComponentsInChildren<Transform>();
+		foreach (Transform child in childTransforms) {
+			// don't reset the object that dropped the weapon
+			if (child.gameObject.layer != LayerMask.NameToLayer("EnemyWeapon")) {
+				child.localPosition = Vector3.zero;
+				child.localRotation = Quaternion.Euler(Vector3.zero);
+			}
+		}
+		// Restore Health
+		HP = HPMax;
+		IsDead = false;
+	}
+	
+	void FixedUpdate () {
+		// if moving too fast
+		if (rigidbody2D.velocity.sqrMagnitude > 250) {
+			rigidbody2D.AddForce(new Vector2(-rigidbody2D.velocity.x, -rigidbody2D.velocity.y).normalized * 50);
+		}
+	}
+	
+	private void DecisionHandler () {
+		if (DecisionCounter <= 0 ) {
+			DecideTarget();
+			DecisionCounter = DecisionCounterMax;
+		} else {
+			DecisionCounter -= Time.deltaTime;
+		}
+	}
+	
+	public void ForceDirectionAwayFormTarget () {
+		SwitchSpriteDirection();
+		WeaponWieldedByEnemyScript.ChangeSwingDirection();
+		ForcedDirectionActive = true;
+	}
+	
+	public bool GetIsDead () {
+		return IsDead;
+	}
+	
+	private void DecideTarget () {
+		
+		float TargetHandler = Random.Range(0.0f, 1.0f);
+		if (GameMaster.GM.GetMissionType() == 2 && TargetHandler < 0.2f) {
+			TargetHero = GameObject.FindWithTag("PinkKnight");
+		}
+		else if (GameMaster.GM.GetGameMode() == "1p") {
+			TargetHero = HeroObject;
+		} else if (!HeroScript.GetIsDead() && Hero2Script.GetIsDead()) {
+			TargetHero = HeroObject;
+		} else if (HeroScript.GetIsDead() && !Hero2Script.GetIsDead()) {
+			TargetHero = Hero2Object;
+		} else {
+			TargetHandler = Random.Range(0.0f, 1.0f);
+			if (TargetHandler <= 0.5f) {
+				TargetHero = HeroObject;
+			} else if (TargetHandler > 0.5f) {
+				TargetHero = Hero2Object;
+			}
+		}
+		
+		if (ForcedDirectionActive) {
+			ForcedDirectionActive = false;
+		}
+	}
+	
+	private void CheckForTargetHeroDirection () {
+		if (TargetHero.transform.position.x < transform.position.x && WeaponWieldedByEnemyScript.GetAngVelDirectionMultiplier() < 0) {
+			WeaponWieldedByEnemyScript.ChangeSwingDirection();
+			SwitchSpriteDirection();
+		} else if (TargetHero.transform.position.x > transform.position.x && WeaponWieldedByEnemyScript.GetAngVelDirectionMultiplier() > 0) {
+			WeaponWieldedByEnemyScript.ChangeSwingDirection();
+			SwitchSpriteDirection();
+		}
+	}
+	
+	public WieldedWeapon GetWeaponWieldedByEnemyScript () {
+		return WeaponWieldedByEnemyScript;
+	}
+	
+	public float GetDifficultyMultiplier() {
+		return DifficultyMultiplier;
+	}
+	
+	public void SwitchSpriteDirection () {
+		OwnSprite.scale = new Vector3(-OwnSprite.scale.x, OwnSprite.scale.y, OwnSprite.scale.z);
+		HeadSprite.scale = new Vector3(-HeadSprite.scale.x, HeadSprite.scale.y, HeadSprite.scale.z);
+		LeftBootSprite.scale = new Vector3(-LeftBootSprite.scale.x, LeftBootSprite.scale.y, LeftBootSprite.scale.z);
+		RightBootSprite.scale = new Vector3(-RightBootSprite.scale.x, RightBootSprite.scale.y, RightBootSprite.scale.z);
+		for (int counter = 0; counter < OfficerSprites.Length; counter++) {
+			OfficerSprites[counter].scale = new Vector3(-OfficerSprites[counter].scale.x, OfficerSprites[counter].scale.y, OfficerSprites[counter].scale.z);
+		}
+	}
+	
+	private void SetStartVars () {
+		PropertiesScript = Camera.main.GetComponent<Properties>();
+		
+		WeaponWieldedByEnemyScript = GetComponentInChildren<WieldedWeapon>();
+		
+		HeroObject = GameObject.FindWithTag("Player");
+		HeroScript = HeroObject.GetComponent<Hero>();
+		if (GameMaster.GM.GetGameMode() != "1p") {
+			Hero2Object = GameObject.FindWithTag("Player2");
+			Hero2Script = Hero2Object.GetComponent<Hero>();
+		}
+		OwnSprite = GetComponent<tk2dSprite>();
+		HeadTransform = transform.FindChild("Head");
+		HeadSprite = HeadTransform.GetComponent<tk2dSprite>();
+		LeftBoot = transform.FindChild("LeftBoot");
+		LeftBootSprite = LeftBoot.GetComponent<tk2dSprite>();
+		RightBoot = transform.FindChild("RightBoot");
+		RightBootSprite = RightBoot.GetComponent<tk2dSprite>();
+		GauntletObject = WeaponWieldedByEnemyScript.transform.FindChild("Gauntlet");
+		GauntletSprite = GauntletObject.GetComponent<tk2dSprite>();
+		
+		OriginalColor = OwnSprite.color;
+		GauntletSprite.color = OriginalColor;
+		
+		// if based on type -> skeleton... etc
+		if (gameObject.name == "Skeleton") {
+			HP = PropertiesScript.GetSkeletonHP() * ScaleMultiplier * ScaleMultiplier * ScaleMultiplier; // cubic multiplier volume calculation
+			if (IsOfficer) {
+				HP *= 1.8f;
+			}
+		}
+		
+		HPMax = HP; // set the upper limit on HP
+		
+		LauncherParent = transform.parent.GetComponent<EnemiesLauncher>();
+		
+		DecideTarget();
+		
+		ActivateTheRightLevelScript = GameObject.Find("LevelSpecificObjects").GetComponent<ActivateTheRightLevel>();
+	}
+	
+	public bool GetTakingDamage () {
+		return TakingDamage;
+	}
+	
+	private void TakeDamageCounterHandler () {
+		if (TakingDamage) {
+			if (TakeDamageCounter >= TakeDamageCounterMax) {
+				TakingDamage = false;
+				OwnSprite.color = OriginalColor;
+				HeadSprite.color = OriginalColor;
+				LeftBootSprite.color = OriginalColor;
+				RightBootSprite.color = OriginalColor;
+				GauntletSprite.color = OriginalColor;
+				for (int counter = 0; counter < OfficerSprites.Length; counter++) {
+					OfficerSprites[counter].color = OriginalColor;
+				}
+				TakeDamageCounter = 0;
+			} else {
+				TakeDamageCounter += Time.deltaTime;
+			}
+		}
+	}
+	
+	public void TakeDamage (float Damage, float pushPower, GameObject Inflictor, bool HeadShot = false, bool UseCamShake = true) {
+	
+		if (!TakingDamage) {
+			TakingDamage = true;
+			
+			OwnSprite.color = TakingDamageColor;
+			HeadSprite.color = TakingDamageColor;
+			LeftBootSprite.color = TakingDamageColor;
+			RightBootSprite.color = TakingDamageColor;
+			GauntletSprite.color = TakingDamageColor;
+			for (int counter = 0; counter < OfficerSprites.Length; counter++) {
+				OfficerSprites[counter].color = TakingDamageColor;
+			}
+			
+			Vector3 ForceVector = (transform.position - Inflictor.transform.position).normalized;
+			Vector2 ForceVector2 = new Vector2(ForceVector.x, ForceVector.y);
+			
+			// add upforce if on top of object
+			float upForce = 1000;
+			if (Inflictor.transform.position.y < transform.position.y) {
+				upForce *= transform.position.y - Inflictor.transform.position.y;
+			}
+			
+			rigidbody2D.AddForce(ForceVector2 * pushPower + ForceVector2 * upForce);
+			
+			// camera shake multiplier
+			float cameraShakeMultiplier = Damage / 1000;
+			
+			if (UseCamShake) {
+				GameMaster.GM.ShakeFXOnHit(1.0f + cameraShakeMultiplier);
+			}
+	
+			HP-=Damage;
+			
+			if (HP <= 0) {
+				EnterRagdollMode();
+			}
+		
+			StartCoroutine(GameMaster.GM.LowerVolumeForAMoment(0.5f, 0.65f));
+		}
+	}
+	
+	private void EnterRagdollMode () {
+		
+		rigidbody2D.fixedAngle = false;
+		IsDead = true;
+		WeaponWieldedByEnemyScript.Deactivate();
+		WeaponWieldedByEnemyScript.DeactivateSkullPower();
+		
+		// use right physics material
+		for (int e = 0; e < CharacterColliders.Length; e++) {
+			CharacterColliders[e].enabled = false;
+			CharacterColliders[e].sharedMaterial = PhysicsMaterialInRagDoll;
+			CharacterColliders[e].enabled = true;
+		}
+		
+		// make the character more wild when dying
+		HingeJoint2D[] hingeJoints = transform.GetComponentsInChildren<HingeJoint2D>();
+		foreach (HingeJoint2D hinge in hingeJoints) {
+			JointAngleLimits2D limit = hinge.limits;
+			limit.max *= 2.0f;
+			limit.min *= 2.0f;
+			hinge.limits = limit;
+		}
+		
+		ActivateTheRightLevelScript.AddToDMCounter();
+	}
+	
+	private void BeDestroyed () {
+		DeadCounter = 0;
+		
+		Rigidbody2D[] rigidBody2D = transform.GetComponentsInChildren<Rigidbody2D>();
+		foreach (Rigidbody2D rigid in rigidBody2D) {
+			rigid.velocity = Vector2.zero;
+			rigid.angularVelocity = 0;
+
+			// To reset child object rotations in ragdoll mode
+			rigid.isKinematic = true;
+			rigid.transform.rotation = Quaternion.identity;
+			rigid.isKinematic = false;
+		}
+		
+		HingeJoint2D[] hingeJoints = transform.GetComponentsInChildren<HingeJoint2D>();
+		foreach (HingeJoint2D hinge in hingeJoints) {
+			JointAngleLimits2D limit = hinge.limits;
+			limit.max *= 0.5f;
+			limit.min *= 0.5f;
+			hinge.limits = limit;
+		}
+		
+		rigidbody2D.fixedAngle = true;
+		
+		// use right physics material
+		for(int counter = 0; counter < CharacterColliders.Length; counter++) {
+			CharacterColliders[counter].enabled = false;
+			CharacterColliders[counter].sharedMaterial = OriginalPhysicsMaterial;
+			CharacterColliders[counter].enabled = true;
+		}
+			
+		transform.rotation = Quaternion.Euler(Vector3.zero);
+		LauncherParent.DeactivateProjectile(this.gameObject, IndexInArray);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SceneController : MonoBehaviour
+{
+	void Awake () 
+	{
+		Application.targetFrameRate = 30;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SortingLayerForeGround : MonoBehaviour
+{
+	void Start ()
+	{
+		particleSystem.renderer.sortingLayerName = "ForeGround";
+	}
+}
