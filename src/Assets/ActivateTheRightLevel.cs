@@ -3,7 +3,7 @@ using UnityEngine;
 public class ActivateTheRightLevel : MonoBehaviour {
 
 	private LauncherHandler LauncherHandlerScript;
-	private EnemiesLauncher EnemiesLauncherScript;
+	private LevelObjectLauncher EnemiesLauncherScript;
 
 	public GameObject[] LevelFolders = new GameObject[0];
 	private int CurrentLevelIndex;
@@ -100,7 +100,7 @@ public class ActivateTheRightLevel : MonoBehaviour {
 		LauncherHandlerScript = GameObject.Find ("LauncherHandler").GetComponent<LauncherHandler>();
 		LauncherHandlerScript.SetLevelSpecificObjects(SpawnLimitL, SpawnLimitR);
 
-		EnemiesLauncherScript = GameObject.Find ("EnemiesParent").GetComponent<EnemiesLauncher>();
+		EnemiesLauncherScript = GameObject.Find ("EnemiesParent").GetComponent<LevelObjectLauncher>();
 		EnemiesLauncherScript.SetSpawnLimits(SpawnLimitL, SpawnLimitR);
 
 		HeroScript = GameObject.FindWithTag("Player").GetComponent<Hero>();

@@ -500,7 +500,7 @@ public class WieldedWeapon : MonoBehaviour {
 	}
 
 
-	IEnumerator StopSwingingForAWhile(float timeMultiplier = 1f){
+	public IEnumerator StopSwingingForAWhile(float timeMultiplier = 1f){
 		IsSwinging = false;
 		float StartTime = Time.time;
 		while (Time.time < StartTime + 0.15f*timeMultiplier) {

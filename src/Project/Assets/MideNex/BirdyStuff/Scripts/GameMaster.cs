@@ -290,7 +290,7 @@ public class GameMaster : MonoBehaviour
         PlayerPrefs.SetString("LastWeaponUsedByP1", LastWeaponUsedByP1);
         PlayerPrefs.SetString("LastWeaponUsedByP2", LastWeaponUsedByP2);
 
-        float TotalTimePlayed = (Time.realtimeSinceStartup - RealTimeGameContinued) + float.Parse(PlayerPrefs.GetString("TimePlayed"));
+        float TotalTimePlayed = (Time.realtimeSinceStartup - RealTimeGameContinued) + float.Parse(PlayerPrefs.GetString("TimePlayed", "0"));
 
         PlayerPrefs.SetString("TimePlayed", TotalTimePlayed.ToString());
 

@@ -1,6 +1,7 @@
 using UnityEngine;
+using System.Collections;
 
-public class Necromancer : MonoBehaviour {
+public class Enemy : MonoBehaviour {
 	
 	// Assign Layer to body parts and use "begin edge exclusive" melee weapons
 	public Collider2D[] CharacterColliders;
@@ -19,7 +20,7 @@ public class Necromancer : MonoBehaviour {
 	private Hero Hero2Script;
 	private GameObject TargetHero;
 	
-	private EnemiesLauncher LauncherParent;
+	private LevelObjectLauncher LauncherParent;
 	
 	private Transform HeadTransform;
 	private tk2dSprite HeadSprite;
@@ -62,6 +63,9 @@ public class Necromancer : MonoBehaviour {
 	private ActivateTheRightLevel ActivateTheRightLevelScript;
 	
 	private bool ForcedDirectionActive;
+
+	private string[] WeaponNames = new string[] { "Scimitar", "BroadSword", "Axe", "TwinBlade" };
+	private bool HasBeenHitByAPlayer;
 	
 	void Start () {
 		SetStartVars();
@@ -203,15 +207,21 @@ public class Necromancer : MonoBehaviour {
 			if (IsOfficer) {
 				HP *= 1.8f;
 			}
+		} else if (GetIsBoss()) {
+			HP = PropertiesScript.GetNecromancerHP();
 		}
 		
 		HPMax = HP; // set the upper limit on HP
 		
-		LauncherParent = transform.parent.GetComponent<EnemiesLauncher>();
+		LauncherParent = transform.parent.GetComponent<LevelObjectLauncher>();
 		
 		DecideTarget();
 		
 		ActivateTheRightLevelScript = GameObject.Find("LevelSpecificObjects").GetComponent<ActivateTheRightLevel>();
+
+		if (GetIsBoss()) {
+			ChooseRandomWeapon();
+		}
 	}
 	
 	public bool GetTakingDamage () {
@@ -273,6 +283,7 @@ public class Necromancer : MonoBehaviour {
 			
 			if (HP <= 0) {
 				EnterRagdollMode();
+				CountKill(Inflictor);
 			}
 		
 			StartCoroutine(GameMaster.GM.LowerVolumeForAMoment(0.5f, 0.65f));
@@ -338,5 +349,109 @@ public class Necromancer : MonoBehaviour {
 			
 		transform.rotation = Quaternion.Euler(Vector3.zero);
 		LauncherParent.DeactivateProjectile(this.gameObject, IndexInArray);
+	}
+
+	public void SetIndexInArray (int index) {
+		IndexInArray = index;
+	}
+
+	public float GetScaleMultiplier () {
+		return ScaleMultiplier;
+	}
+
+	public bool GetIsBoss () {
+		return gameObject.name == "Boss";
+	}
+
+	public void SetHasBeenHitByAPlayer () {
+		HasBeenHitByAPlayer = true;
+	}
+
+	// a boss wields its own weapon, the others one of the four by chance
+	public void ChooseRandomWeapon () {
+		if (WeaponsArray == null) {
+			WeaponScriptsArray = GetComponentsInChildren<WieldedWeapon>(true);
+			WeaponsArray = new Transform[WeaponScriptsArray.Length];
+			for (int i = 0; i < WeaponScriptsArray.Length; i++) {
+				WeaponsArray[i] = WeaponScriptsArray[i].transform;
+			}
+		}
+
+		string chosenWeaponName = WeaponNames[Random.Range(0, WeaponNames.Length)];
+		if (GetIsBoss()) {
+			chosenWeaponName = FindObjectOfType<BossParent>().GetBossWeaponName();
+		}
+
+		for (int i = 0; i < WeaponsArray.Length; i++) {
+			WeaponsArray[i].gameObject.SetActive(WeaponsArray[i].name == chosenWeaponName);
+			if (WeaponsArray[i].name == chosenWeaponName) {
+				WeaponWieldedByEnemyScript = WeaponScriptsArray[i];
+			}
+		}
+
+		GauntletObject = WeaponWieldedByEnemyScript.transform.FindChild("Gauntlet");
+		GauntletSprite = GauntletObject.GetComponent<tk2dSprite>();
+		GauntletSprite.color = OriginalColor;
+
+		WeaponWieldedByEnemyScript.Activate();
+		WeaponWieldedByEnemyScript.StartSwinging();
+		AlreadyWieldingWeapon = true;
+	}
+
+	// the mission is won: the enemies left fall down with a push
+	public void InstantDeath (float pushPower) {
+		if (!IsDead) {
+			HP = 0;
+			rigidbody2D.AddForce(new Vector2(Random.Range(-0.5f, 0.5f), 1f).normalized * pushPower);
+			EnterRagdollMode();
+		}
+	}
+
+	public IEnumerator LowerMassForSeconds (float massMultiplier, float seconds) {
+		float originalMass = rigidbody2D.mass;
+		rigidbody2D.mass = originalMass * massMultiplier;
+
+		float StartTime = Time.time;
+		while (Time.time < StartTime + seconds) {
+			yield return null;
+		}
+
+		rigidbody2D.mass = originalMass;
+	}
+
+	private void CountKill (GameObject inflictor) {
+		if (inflictor.layer == LayerMask.NameToLayer("HeroWeapon") || inflictor.layer == LayerMask.NameToLayer("Hero2Weapon")) {
+			ScoreUI.SUI.AddScore(PropertiesScript.GetXPEnemyKilled(), transform.position, true);
+			GameMaster.GM.AddOneToKillCounter(transform.position, true);
+			GameMaster.GM.SetLatestCharacterToZoomToInTheEnd(inflictor.transform.parent.gameObject);
+		}
+
+		if (GetIsBoss()) {
+			GameMaster.GM.BossLevelVictory();
+		}
+	}
+
+	// the dead go back to their launcher and are ready for the next launch
+	private void DeadCounterHandler () {
+		if (LauncherParent == null) {
+			return;
+		}
+
+		DeadCounter += Time.deltaTime;
+		if (DeadCounter >= DeadCounterMax) {
+			BeDestroyed();
+			OnEnable();
+		}
+	}
+
+	private void CheckForFall () {
+		if (transform.position.y <= -10 && LauncherParent != null) {
+			if (HasBeenHitByAPlayer) {
+				GameMaster.GM.AddEnemiesPushedOffACliff();
+			}
+			HasBeenHitByAPlayer = false;
+			BeDestroyed();
+			OnEnable();
+		}
 	}
 }

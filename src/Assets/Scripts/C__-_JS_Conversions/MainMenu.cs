@@ -1,0 +1,38 @@
+using UnityEngine;
+
+// The main menu's two screens: the title screen and the player select screen.
+public class MainMenu : MonoBehaviour {
+
+	public GameObject MainScreen;
+	public GameObject PlayersScreen;
+
+	void Start () {
+		if (PlayerPrefs.GetString("MenuStartScreen") == "Players") {
+			PlayersMenuOpen();
+		} else {
+			MainOpen();
+		}
+	}
+
+	public void MainOpen () {
+		MainScreen.SetActive(true);
+		PlayersScreen.SetActive(false);
+	}
+
+	public void PlayersMenuOpen () {
+		PlayersScreen.SetActive(true);
+		MainScreen.SetActive(false);
+	}
+
+	public bool GetPlayerTwoActivated () {
+		return PlayerPrefs.GetString("GameMode") == "2p";
+	}
+
+	public void PlayerTwoSwitch (bool playerTwoActivated) {
+		if (playerTwoActivated) {
+			PlayerPrefs.SetString("GameMode", "2p");
+		} else {
+			PlayerPrefs.SetString("GameMode", "1p");
+		}
+	}
+}
