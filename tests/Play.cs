@@ -15,6 +15,8 @@ public static class Play
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
 		Random.seed = 7;
+		Application.platform = RuntimePlatform.LinuxPlayer;
+		Input.touches = new Touch[0];
 		Scenes.Install();
 		foreach (string pref in prefs) Host.SetPref(pref.Split('=')[0], pref.Split('=')[1]);
 		Engine.LoadScene(scene);
