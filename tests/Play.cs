@@ -48,5 +48,34 @@ public static class Play
 		Frames(95);
 	}
 
+	public static GameObject Hero { get { return GameObject.FindWithTag("Player"); } }
+	public static WieldedWeapon Weapon(GameObject wielder) { return wielder.GetComponentInChildren<WieldedWeapon>(); }
+
+	// Launches the next skeleton of the enemies' launcher at a place, as the level does.
+	public static Enemy LaunchEnemy(Vector3 at)
+	{
+		LevelObjectLauncher launcher = Find("EnemiesParent").GetComponent<LevelObjectLauncher>();
+		launcher.LaunchNextProjectile(at, false);
+		return launcher.GetComponentsInChildren<Enemy>().First(e => e.transform.position == at);
+	}
+
+	// A swing at full speed that meets the target: the contact goes to both.
+	public static void Strike(WieldedWeapon weapon, GameObject target, float speed = 20f)
+	{
+		weapon.rigidbody2D.velocity = new Vector2(speed, 0f);
+		Engine.Contact(weapon.gameObject, target);
+	}
+
+	// Strikes until the target is dead, each strike after the last one's invincibility time.
+	public static void StrikeUntil(WieldedWeapon weapon, GameObject target, System.Func<bool> dead, int most = 40)
+	{
+		for (int i = 0; i < most && !dead(); i++)
+		{
+			Strike(weapon, target, 100f);
+			Frames(20);
+		}
+		Assert.True(dead());
+	}
+
 	public static void NoErrors() { Assert.Empty(Engine.Errors); }
 }

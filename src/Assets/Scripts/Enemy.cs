@@ -77,8 +77,11 @@ public class Enemy : MonoBehaviour {
 				CheckForTargetHeroDirection();
 			}
 			TakeDamageCounterHandler();
+		} else {
+			DeadCounterHandler();
 		}
 		
+		CheckForFall();
 		DecisionHandler();
 	}
 	
@@ -282,8 +285,8 @@ public class Enemy : MonoBehaviour {
 			HP-=Damage;
 			
 			if (HP <= 0) {
-				EnterRagdollMode();
 				CountKill(Inflictor);
+				EnterRagdollMode();
 			}
 		
 			StartCoroutine(GameMaster.GM.LowerVolumeForAMoment(0.5f, 0.65f));
@@ -439,8 +442,7 @@ public class Enemy : MonoBehaviour {
 
 		DeadCounter += Time.deltaTime;
 		if (DeadCounter >= DeadCounterMax) {
-			BeDestroyed();
-			OnEnable();
+			ReturnToLauncher();
 		}
 	}
 
@@ -449,9 +451,13 @@ public class Enemy : MonoBehaviour {
 			if (HasBeenHitByAPlayer) {
 				GameMaster.GM.AddEnemiesPushedOffACliff();
 			}
-			HasBeenHitByAPlayer = false;
-			BeDestroyed();
-			OnEnable();
+			ReturnToLauncher();
 		}
+	}
+
+	private void ReturnToLauncher () {
+		HasBeenHitByAPlayer = false;
+		OnEnable();
+		BeDestroyed();
 	}
 }

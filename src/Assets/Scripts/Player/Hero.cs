@@ -79,6 +79,11 @@ public class Hero : MonoBehaviour {
 		Mana = 0;
 
 		UpdateBars();
+
+		// the first knight is where the camera zooms at the end until another character is
+		if (tag == "Player") {
+			GameMaster.GM.SetLatestCharacterToZoomToInTheEnd(gameObject);
+		}
 	}
 
 	public WieldedWeapon GetWeaponWieldedByHeroScript () {
