@@ -150,7 +150,6 @@ public static class Scenes
 	static GameObject Collectable(string name, GameObject parent)
 	{
 		GameObject item = Body(name, parent, "Collectable", "Collectables");
-		item.AddComponent<CircleCollider2D>().isTrigger = true;
 		item.AddComponent<Collectable>();
 		GameObject trigger = Obj("CollectablesTrigger", item, null, "CollectablesTrigger");
 		trigger.AddComponent<CircleCollider2D>().isTrigger = true;

@@ -40,7 +40,7 @@ public class Collectable : MonoBehaviour {
 	
 	public IEnumerator NotCollectableFor (float timeSeconds) {
 		float StartTime = Time.time;
-		foreach (Collider2D col in rigidbody2D.GetComponents<Collider2D>()) { //all 4 collider2d
+		foreach (Collider2D col in GetComponentsInChildren<Collider2D>()) { //all 4 collider2d
 			if (col.isTrigger)
 				col.enabled = false;
 		}
@@ -49,7 +49,7 @@ public class Collectable : MonoBehaviour {
 			yield return null;
 		}
 		
-		foreach (Collider2D col in rigidbody2D.GetComponents<Collider2D>()) { //all 4 collider2d
+		foreach (Collider2D col in GetComponentsInChildren<Collider2D>()) { //all 4 collider2d
 			if (col.isTrigger)
 				col.enabled = true;
 		}
