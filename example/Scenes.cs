@@ -438,8 +438,8 @@ public static class Scenes
 		menu.NextLevelButtonVictoryScreen = Sprite("NextLevelButtonVictory", menu.VictoryScreen);
 		menu.NextLevelButtonDisabledVictoryScreen = Sprite("NextLevelButtonDisabledVictory", menu.VictoryScreen);
 		CampaignEndingButton ending = Text("CampaignEndingButton", menu.VictoryScreen, "THE END").gameObject.AddComponent<CampaignEndingButton>();
-		ending.MenuButton = menu.ToMainButton;
-		ending.RestartButton = menu.RestartButton;
+		ending.MenuButton = Sprite("VictoryMenuButton", menu.VictoryScreen);
+		ending.RestartButton = Sprite("VictoryRestartButton", menu.VictoryScreen);
 		ending.NextLevelButton = menu.NextLevelButtonVictoryScreen;
 		ending.NextLevelDisabledButton = menu.NextLevelButtonDisabledVictoryScreen;
 
@@ -662,6 +662,7 @@ public static class Scenes
 		outro.FirstToAppear = outro.FirstTextMesh.gameObject;
 		outro.SecondToAppear = outro.SecondTextMesh.gameObject;
 		outro.ThirdToAppear = Text("ThirdText", outroObject, "THANK YOU FOR PLAYING!").gameObject;
-		outro.FourthToAppear = Sprite("MainMenuButton", outroObject);
+		Text("MainMenuButton", outro.ThirdToAppear, "MAIN MENU");
+		outro.FourthToAppear = Sprite("Credits", outroObject);
 	}
 }
