@@ -255,10 +255,9 @@ public static class Scenes
 	static BossParent BuildBosses()
 	{
 		GameObject bosses = Obj("BossParent");
-		var list = new GameObject[7];
-		for (int i = 0; i < 7; i++) list[i] = Skeleton("Boss", bosses);
 		BossParent script = bosses.AddComponent<BossParent>();
-		script.BossesInArray = list;
+		script.BossesInArray = new GameObject[7];
+		for (int i = 0; i < 7; i++) script.BossesInArray[i] = Skeleton("Boss", bosses);
 		return script;
 	}
 
@@ -344,22 +343,9 @@ public static class Scenes
 		}
 		bars.AddComponent<ScaleHPBars>().ObjectsToScaleDown = frames.ToArray();
 
-		// the mission briefing (tutorial), the weapon choice of both knights
-		tk2dTextMesh tutorialText = Text("InGameTutorial", ui);
-		InGameTutorial tutorial = tutorialText.gameObject.AddComponent<InGameTutorial>();
-		tutorial.DMContent = Sprite("DMContent", tutorialText.gameObject);
-		tutorial.DefContent = Sprite("DefContent", tutorialText.gameObject);
-		tutorial.SkullContent = Sprite("SkullContent", tutorialText.gameObject);
-		tutorial.VSContent = Sprite("VSContent", tutorialText.gameObject);
-		tutorial.BossContent = Sprite("BossContent", tutorialText.gameObject);
-		BossLevelTutorial bossTutorial = tutorial.BossContent.AddComponent<BossLevelTutorial>();
-		bossTutorial.BossParentScript = bossParent;
-		bossTutorial.TutorialText = Text("BossTutorialText", tutorial.BossContent);
-
 		tk2dTextMesh briefing = Text("MissionBriefing", ui);
 		briefing.gameObject.AddComponent<MissionBriefing>().BossParentScript = bossParent;
 		briefing.gameObject.AddComponent<MissionTypeGraphics>();
-		tk2dTextMesh briefingHighScore = Text("MissionBriefingHighScore", tutorialText.gameObject);
 
 		GameObject pauseButton = Sprite("PauseButton", ui);
 		GameObject twoPlayerTutorial = Sprite("TwoPlayerTutorial", ui, null, null, false);
@@ -378,14 +364,30 @@ public static class Scenes
 		p1Ready.transform.localPosition = new Vector3(-4f, -3f, 0f);
 		GameObject p2Ready = Sprite("P2ReadyButton", ui);
 
-		InGameMenu menu = Obj("InGameMenu", ui).AddComponent<InGameMenu>();
+		// the weapon choices start before the menu hides the second one
 		GameObject folderP1 = Obj("ChooseWeaponFolderP1", ui), folderP2 = Obj("ChooseWeaponFolderP2", ui);
-		ChooseWeaponButton chooseP1 = ChooseWeapon("ChooseWeaponP1", folderP1, hero, p1Ready, menu);
-		ChooseWeaponButton chooseP2 = ChooseWeapon("ChooseWeaponP2", folderP2, hero2, p2Ready, menu);
+		ChooseWeaponButton chooseP1 = ChooseWeapon("ChooseWeaponP1", folderP1, hero, p1Ready);
+		ChooseWeaponButton chooseP2 = ChooseWeapon("ChooseWeaponP2", folderP2, hero2, p2Ready);
+		InGameMenu menu = Obj("InGameMenu", ui).AddComponent<InGameMenu>();
+
+		// the mission briefing (tutorial): it starts after the menu, which shows and hides it
+		tk2dTextMesh tutorialText = Text("InGameTutorial", ui);
+		InGameTutorial tutorial = tutorialText.gameObject.AddComponent<InGameTutorial>();
+		tutorial.DMContent = Sprite("DMContent", tutorialText.gameObject);
+		tutorial.DefContent = Sprite("DefContent", tutorialText.gameObject);
+		tutorial.SkullContent = Sprite("SkullContent", tutorialText.gameObject);
+		tutorial.VSContent = Sprite("VSContent", tutorialText.gameObject);
+		tutorial.BossContent = Sprite("BossContent", tutorialText.gameObject);
+		BossLevelTutorial bossTutorial = tutorial.BossContent.AddComponent<BossLevelTutorial>();
+		bossTutorial.BossParentScript = bossParent;
+		bossTutorial.TutorialText = Text("BossTutorialText", tutorial.BossContent);
+
+		tk2dTextMesh briefingHighScore = Text("MissionBriefingHighScore", tutorialText.gameObject);
 		tutorial.ChooseWeaponP1 = chooseP1;
 		tutorial.ChooseWeaponP2 = chooseP2;
 		foreach (ChooseWeaponButton choose in new[] { chooseP1, chooseP2 })
 		{
+			choose.InGameMenuScript = menu;
 			choose.TwoPlayerTutorial = twoPlayerTutorial;
 			choose.InGameTutorial = tutorialText.gameObject;
 			choose.PauseButton = pauseButton;
@@ -496,11 +498,10 @@ public static class Scenes
 			button.AddComponent<tk2dUISoundItem>();
 	}
 
-	static ChooseWeaponButton ChooseWeapon(string name, GameObject folder, GameObject hero, GameObject readyButton, InGameMenu menu)
+	static ChooseWeaponButton ChooseWeapon(string name, GameObject folder, GameObject hero, GameObject readyButton)
 	{
 		GameObject holder = Obj(name, folder);
 		ChooseWeaponButton choose = holder.AddComponent<ChooseWeaponButton>();
-		choose.InGameMenuScript = menu;
 		choose.HeroScriptInUse = hero.GetComponent<Hero>();
 		choose.ReadyButton = readyButton;
 		choose.NextWeaponButton = Sprite("NextWeaponButton", holder);
