@@ -199,6 +199,8 @@ public static class Scenes
 
 	static void BuildLevel()
 	{
+		// the level arrays wake first: the game master reads them in its Awake
+		Obj("LevelArraysInfo").AddComponent<LevelArraysInfo>();
 		GameObject gm = Obj("GameMaster");
 		gm.AddComponent<SceneController>();
 		GameMaster master = gm.AddComponent<GameMaster>();
@@ -223,7 +225,6 @@ public static class Scenes
 		fgCam.AddComponent<Camera>();
 		fgCam.AddComponent<FGCamera>();
 
-		Obj("LevelArraysInfo").AddComponent<LevelArraysInfo>();
 		Obj("Achievements").AddComponent<Achievements>();
 		Obj("AdsByUnity").AddComponent<AdsByUnity>();
 

@@ -13,6 +13,10 @@ public static class Play
 	public static void Scene(string scene, params string[] prefs)
 	{
 		Engine.Reset();
+		// as a fresh start: no singleton left from an earlier test
+		foreach (System.Type type in typeof(GameMaster).Assembly.GetTypes())
+			foreach (var field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+				if (typeof(Object).IsAssignableFrom(field.FieldType)) field.SetValue(null, null);
 		PlayerPrefs.DeleteAll();
 		Random.seed = 7;
 		Application.platform = RuntimePlatform.LinuxPlayer;
