@@ -287,6 +287,10 @@ public class Enemy : MonoBehaviour {
 			if (HP <= 0) {
 				CountKill(Inflictor);
 				EnterRagdollMode();
+
+				if (GetIsBoss()) {
+					GameMaster.GM.BossLevelVictory();
+				}
 			}
 		
 			StartCoroutine(GameMaster.GM.LowerVolumeForAMoment(0.5f, 0.65f));
@@ -427,10 +431,6 @@ public class Enemy : MonoBehaviour {
 			ScoreUI.SUI.AddScore(PropertiesScript.GetXPEnemyKilled(), transform.position, true);
 			GameMaster.GM.AddOneToKillCounter(transform.position, true);
 			GameMaster.GM.SetLatestCharacterToZoomToInTheEnd(inflictor.transform.parent.gameObject);
-		}
-
-		if (GetIsBoss()) {
-			GameMaster.GM.BossLevelVictory();
 		}
 	}
 
