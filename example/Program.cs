@@ -23,6 +23,7 @@ public static class Program
 		Scenes.Install();
 		Engine.LoadScene(firstScene);
 		var host = new Host { Paced = true };
+		host.Frames(1);
 		string line;
 		while (!Application.quitRequested && (line = Console.ReadLine()) != null)
 		{

@@ -55,12 +55,14 @@ public static class Play
 	public static GameObject Hero { get { return GameObject.FindWithTag("Player"); } }
 	public static WieldedWeapon Weapon(GameObject wielder) { return wielder.GetComponentInChildren<WieldedWeapon>(); }
 
-	// Launches the next skeleton of the enemies' launcher at a place, as the level does.
+	// Launches the next free skeleton of the enemies' launcher at a place, as the level does.
 	public static Enemy LaunchEnemy(Vector3 at)
 	{
 		LevelObjectLauncher launcher = Find("EnemiesParent").GetComponent<LevelObjectLauncher>();
-		launcher.LaunchNextProjectile(at, false);
-		return launcher.GetComponentsInChildren<Enemy>().First(e => e.transform.position == at);
+		Enemy[] skeletons = launcher.GetComponentsInChildren<Enemy>();
+		for (int i = 0; i < skeletons.Length && !skeletons.Any(e => e.transform.position == at); i++)
+			launcher.LaunchNextProjectile(at, false);
+		return skeletons.First(e => e.transform.position == at);
 	}
 
 	// A swing at full speed that meets the target: the contact goes to both.

@@ -55,6 +55,11 @@ public class SceneryTests
 		Assert.True(island.velocity.y > 0f);
 		Assert.True(GameObject.Find("RotatingGround").rigidbody2D.angularVelocity < 0f);
 		Assert.False(GameObject.Find("Flash").GetComponent<FlashTexture>().FlashTexObject.activeSelf);
+		Assert.Equal(4f, GameObject.Find("ScoreUI").transform.position.y, 2);
+		Transform electricity = GameObject.Find("EnemiesParent").GetComponentsInChildren<ElectricityAnim>()[0].transform;
+		Quaternion turn = electricity.rotation;
+		Play.Frames(3);
+		Assert.NotEqual(turn.z, electricity.rotation.z);
 
 		// the tweak slider sets the knight's weapon force
 		GameObject tweak = GameObject.Find("UI").transform.FindChild("TweakMenu").gameObject;

@@ -131,4 +131,31 @@ public class VersusTests
 		Assert.Contains("DefeatScreen: DEFEAT!", Play.Show());
 		Play.NoErrors();
 	}
+
+	[Fact]
+	public void ACoopWinWithOneKnightDownStillCounts()
+	{
+		Play.Level(0, "GameMode=2p");
+		Play.Frames(1);
+		Play.Run("click InGameTutorial InactivateTutorial");
+		Play.Run("click ChooseWeaponP1 ChooseScimitarP1");
+		Play.Run("click ChooseWeaponP2 ChooseAxeP2");
+		Play.Frames(95);
+		Hero green = Knight("Player"), purple = Knight("Player2");
+		Play.Find("EnemiesParent").GetComponent<LevelObjectLauncher>().SetIsAutomatic(false);
+		Enemy first = Play.LaunchEnemy(new Vector3(0f, 1f, 0f));
+		Play.Frames(1);
+		Play.StrikeUntil(first.GetWeaponWieldedByEnemyScript(), green.gameObject, green.GetIsDead);
+
+		for (int i = 0; i < 6; i++)
+		{
+			Enemy skeleton = i == 0 ? first : Play.LaunchEnemy(new Vector3(i, 1f, 0f));
+			Play.StrikeUntil(purple.GetWeaponWieldedByHeroScript(), skeleton.gameObject, skeleton.GetIsDead);
+		}
+		Play.Frames(120);
+		Assert.False(GameMaster.GM.GetMissionFailed());
+		Assert.Contains("VictoryScreen: VICTORY!", Play.Show());
+		Assert.Equal(2, PlayerPrefs.GetInt("LastLevelUnlocked"));
+		Play.NoErrors();
+	}
 }
