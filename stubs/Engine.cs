@@ -223,8 +223,6 @@ namespace UnityEngine
 			if (pendingLevel != null) LoadScene(pendingLevel);
 		}
 
-		public static void Steps(int frames) { for (int i = 0; i < frames; i++) Step(); }
-
 		// Delivers a contact between two objects to both, as the physics engine would: trigger
 		// messages when either collider is a trigger, collision messages otherwise.
 		public static void Contact(GameObject a, GameObject b, Vector2? point = null)

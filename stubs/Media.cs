@@ -33,7 +33,6 @@ namespace UnityEngine
 		}
 
 		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 		float HalfWidth { get { return orthographicSize * Screen.width / Screen.height; } }
 
 		public Vector3 ViewportToWorldPoint(Vector3 v)
@@ -78,9 +77,8 @@ namespace UnityEngine
 		public bool loop;
 		public float pitch = 1f;
 		public bool isPlaying { get; private set; }
-		public int timesPlayed;
 
-		public void Play() { isPlaying = true; timesPlayed++; }
+		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 	}
 
