@@ -113,4 +113,26 @@ public class CombatTests
 		Assert.False(first.GetIsDead());
 		Play.NoErrors();
 	}
+
+	[Fact]
+	public void AFallCostsHealthAndReturnsTheKnightButEndsADuelRound()
+	{
+		Play.Level(0);
+		Play.StartMission();
+		Hero hero = Play.Hero.GetComponent<Hero>();
+		Vector3 start = hero.transform.position;
+		hero.transform.position = new Vector3(0f, -11f, 0f);
+		Play.Frames(1);
+		Assert.Equal(start, hero.transform.position);
+		Assert.False(hero.GetIsInFullHealth());
+		Assert.Equal(1f - 150f / 1100f, hero.HPBar.transform.localScale.x, 3);
+
+		Play.Scene("Game", "GameMode=vs", "PointsNeededToWin=3", "TutorialSeenOnce=1", "Vs1p=1");
+		Play.StartMission();
+		Play.Hero.transform.position = new Vector3(0f, -11f, 0f);
+		Play.Frames(1);
+		Assert.True(Play.Hero.GetComponent<Hero>().GetIsDead());
+		Assert.Equal(1, PlayerPrefs.GetInt("VSScoreP2"));
+		Play.NoErrors();
+	}
 }

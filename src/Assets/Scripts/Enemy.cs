@@ -402,7 +402,6 @@ public class Enemy : MonoBehaviour {
 
 		WeaponWieldedByEnemyScript.Activate();
 		WeaponWieldedByEnemyScript.StartSwinging();
-		AlreadyWieldingWeapon = true;
 	}
 
 	// the mission is won: the enemies left fall down with a push
