@@ -70,7 +70,7 @@ public static class Scenes
 	{
 		GameObject go = Sprite(name, parent, null, "UI", active);
 		go.AddComponent<ScaleUpEffect>();
-		return go.GetComponent<T>() ?? go.AddComponent<T>();
+		return go.AddComponent<T>();
 	}
 
 	static GameObject[] Sprites(string prefix, GameObject parent, int count)
