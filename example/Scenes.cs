@@ -138,12 +138,20 @@ public static class Scenes
 		return go;
 	}
 
+	// A child on its own layer with a round trigger collider, named as its layer.
+	static GameObject Trigger(string layer, GameObject parent, float radius = 0.5f)
+	{
+		GameObject trigger = Obj(layer, parent, null, layer);
+		CircleCollider2D circle = trigger.AddComponent<CircleCollider2D>();
+		circle.isTrigger = true;
+		circle.radius = radius;
+		return trigger;
+	}
+
 	static GameObject FallingSkull(string name, GameObject parent)
 	{
 		GameObject skull = Container(name, parent);
-		GameObject trigger = Obj("SkullTrigger", skull, null, "SkullTrigger");
-		trigger.AddComponent<CircleCollider2D>().isTrigger = true;
-		trigger.AddComponent<Skull>().EnemiesLauncherObject = GameObject.Find("EnemiesParent");
+		Trigger("SkullTrigger", skull).AddComponent<Skull>().EnemiesLauncherObject = GameObject.Find("EnemiesParent");
 		return skull;
 	}
 
@@ -151,9 +159,7 @@ public static class Scenes
 	{
 		GameObject item = Body(name, parent, "Collectable", "Collectables");
 		item.AddComponent<Collectable>();
-		GameObject trigger = Obj("CollectablesTrigger", item, null, "CollectablesTrigger");
-		trigger.AddComponent<CircleCollider2D>().isTrigger = true;
-		trigger.AddComponent<CollectablesTrigger>();
+		Trigger("CollectablesTrigger", item).AddComponent<CollectablesTrigger>();
 		return item;
 	}
 
@@ -161,9 +167,7 @@ public static class Scenes
 	{
 		GameObject ball = Body(name, parent, "FireBall", "Default");
 		ball.AddComponent<AudioSource>();
-		GameObject trigger = Obj("FireBallTrigger", ball, null, "FireBallTrigger");
-		trigger.AddComponent<CircleCollider2D>().isTrigger = true;
-		trigger.GetComponent<CircleCollider2D>().radius = 3f;
+		GameObject trigger = Trigger("FireBallTrigger", ball, 3f);
 		trigger.AddComponent<FireBallTrigger>();
 		FireBall script = ball.AddComponent<FireBall>();
 		script.FireBallTrigger = trigger;
