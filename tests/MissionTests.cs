@@ -101,12 +101,7 @@ public class MissionTests
 		Assert.False(knight.rigidbody2D.isKinematic);
 		Enemy skeleton = Play.LaunchEnemy(new Vector3(1f, 1f, 0f));
 		Play.Frames(1);
-		Play.Strike(skeleton.GetWeaponWieldedByEnemyScript(), knight.gameObject);
-		Assert.True(knight.GetTakingDamage());
-
-		knight.transform.position = new Vector3(0f, -11f, 0f);
-		Play.Frames(1);
-		Assert.True(GameMaster.GM.GetPinkKnightIsDead());
+		Play.StrikeUntil(skeleton.GetWeaponWieldedByEnemyScript(), knight.gameObject, GameMaster.GM.GetPinkKnightIsDead);
 		Assert.True(GameMaster.GM.GetMissionFailed());
 		Play.Frames(120);
 		Assert.Contains("DefeatScreen: DEFEAT!", Play.Show());

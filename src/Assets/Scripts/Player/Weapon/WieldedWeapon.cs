@@ -500,7 +500,7 @@ public class WieldedWeapon : MonoBehaviour {
 	}
 
 
-	public IEnumerator StopSwingingForAWhile(float timeMultiplier = 1f){
+	IEnumerator StopSwingingForAWhile(float timeMultiplier = 1f){
 		IsSwinging = false;
 		float StartTime = Time.time;
 		while (Time.time < StartTime + 0.15f*timeMultiplier) {
@@ -783,7 +783,7 @@ public class WieldedWeapon : MonoBehaviour {
 			StartCoroutine(EmitShatterParticles(Other.contacts[0].point, 1f));
 		}
 
-		if ((Other.collider.tag == "Breakable") || (Other.collider.tag == "Enemy") || (Other.collider.tag == "Weapon") || (Other.collider.tag == "Player") || (Other.collider.tag == "Player2") || (Other.collider.tag == "Head") || (Other.collider.tag == "Boot")) {	// Hit something
+		if ((Other.collider.tag == "Breakable") || (Other.collider.tag == "Enemy") || (Other.collider.tag == "Weapon") || (Other.collider.tag == "Player") || (Other.collider.tag == "Player2") || (Other.collider.tag == "Head") || (Other.collider.tag == "Boot") || (Other.collider.tag == "PinkKnight")) {	// Hit something
 			WeaponVelocity = rigidbody2D.velocity.sqrMagnitude;
 			if (WeaponVelocity < 50f) {
 				WeaponVelocity = 50f;
