@@ -122,6 +122,7 @@ public class MenuTests
 		Play.Run("key Escape");
 		Assert.True(Shown("MainScreen"));
 		Assert.False(Shown("PlayersScreen"));
+		Assert.Equal("Main", PlayerPrefs.GetString("MenuStartScreen"));
 		GameObject.Find("MainMenu").transform.FindChild("OptionsScreen").gameObject.SetActive(true);
 		Play.Run("key Escape");
 		Assert.True(Application.quitRequested);
@@ -133,8 +134,9 @@ public class MenuTests
 	[Fact]
 	public void LevelSelectShowsTheUnlockedLevelsAndStartsOne()
 	{
-		Play.Scene("MainMenu", "MenuStartScreen=Players", "LastLevelUnlocked=5", "TutorialSeenOnce=1", "StarsEarnedInLevels=1000," + string.Join(",", new int[59]));
+		Play.Scene("MainMenu", "LastLevelUnlocked=5", "TutorialSeenOnce=1", "StarsEarnedInLevels=1000," + string.Join(",", new int[59]));
 		Play.Frames(1);
+		Play.Run("click MainMenu PlayersMenuOpen");
 		Transform levels = GameObject.Find("LevelSelect").transform;
 		Assert.True(levels.FindChild("3").FindChild("MissionTypeDefendPinkKnight").gameObject.activeSelf);
 		Assert.True(levels.FindChild("5").FindChild("MissionTypeDefeatEnemies").gameObject.activeSelf);
@@ -152,6 +154,11 @@ public class MenuTests
 		Assert.Equal(2, PlayerPrefs.GetInt("MissionType"));
 		Play.Frames(1);
 		Assert.Contains("InGameTutorial: LEVEL 3:", Play.Show());
+
+		// leaving the level, the main menu opens the level select again
+		Play.Run("key Escape");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.True(Shown("PlayersScreen"));
 		Play.NoErrors();
 	}
 

@@ -27,6 +27,20 @@ public class SettingsTests
 	}
 
 	[Fact]
+	public void AFirstStartPlaysTheMusicAndTheEffects()
+	{
+		Play.Scene("Intro");
+		Play.Frames(32);
+		Play.Run("click MainMenu PlayersMenuOpen");
+		Play.Run("click 1 SelectThisLevelAndStart");
+		Play.Frames(2);
+		AudioSource music = MusicPlayer.Instance.GetComponent<AudioSource>();
+		Assert.True(music.isPlaying && music.volume > 0f);
+		Assert.Equal(1f, Play.Hero.GetComponentInChildren<WeaponAudioController>().GetComponents<AudioSource>().Min(s => s.volume));
+		Play.NoErrors();
+	}
+
+	[Fact]
 	public void StatsGrowAsPlayedAndARestartAfterAVictoryPassesTheAdCheck()
 	{
 		Play.Level(14, "TotalKills=4", "TotalVictories=2");

@@ -7,6 +7,14 @@ public class MainMenu : MonoBehaviour {
 	public GameObject PlayersScreen;
 
 	void Start () {
+		// sound is on until the player turns it off
+		if (!PlayerPrefs.HasKey("MusicOn")) {
+			PlayerPrefsX.SetBool("MusicOn", true);
+		}
+		if (!PlayerPrefs.HasKey("SoundFXOn")) {
+			PlayerPrefsX.SetBool("SoundFXOn", true);
+		}
+
 		if (PlayerPrefs.GetString("MenuStartScreen") == "Players") {
 			PlayersMenuOpen();
 		} else {
@@ -17,11 +25,13 @@ public class MainMenu : MonoBehaviour {
 	public void MainOpen () {
 		MainScreen.SetActive(true);
 		PlayersScreen.SetActive(false);
+		PlayerPrefs.SetString("MenuStartScreen", "Main");
 	}
 
 	public void PlayersMenuOpen () {
 		PlayersScreen.SetActive(true);
 		MainScreen.SetActive(false);
+		PlayerPrefs.SetString("MenuStartScreen", "Players");
 	}
 
 	public bool GetPlayerTwoActivated () {
