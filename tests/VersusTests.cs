@@ -108,6 +108,9 @@ public class VersusTests
 		Play.Run("click ChooseWeaponP1 ChooseScimitarP1");
 		Assert.True(GameObject.Find("ChooseWeaponP2").transform.FindChild("ScimitarButton").gameObject.activeSelf);
 		Assert.False(GameMaster.GM.GetGameStarted());
+		Play.Run("hold RightArrow");
+		Assert.False(Knight("Player2").GetWeaponWieldedByHeroScript().GetIsSwinging());
+		Play.Run("release RightArrow");
 		Play.Run("click ChooseWeaponP2 ChooseAxeP2");
 		Play.Frames(95);
 		Assert.True(GameMaster.GM.GetGameStarted());
@@ -123,6 +126,7 @@ public class VersusTests
 		Play.Frames(1);
 		Hero green = Knight("Player"), purple = Knight("Player2");
 		Play.StrikeUntil(skeleton.GetWeaponWieldedByEnemyScript(), green.gameObject, green.GetIsDead);
+		Assert.Equal(0f, green.HPBar.transform.localScale.x);
 		Play.Frames(120);
 		Assert.False(GameMaster.GM.GetMissionFailed());
 		Play.StrikeUntil(skeleton.GetWeaponWieldedByEnemyScript(), purple.gameObject, purple.GetIsDead);

@@ -665,7 +665,7 @@ public class TouchControl : MonoBehaviour {
 				}
 				 
 				// P2 Right button
-				if(Input.GetKeyDown(KeyCode.RightArrow) && !Hero2Script.GetIsDead()) {
+				if(Input.GetKeyDown(KeyCode.RightArrow) && !Hero2Script.GetIsDead() && !GameMaster.GM.GetGameSupposedToBePaused()) {
 					
 					if(Hero2Script.GetWeaponWieldedByHeroScript().GetAngVelDirectionMultiplier() > 0){
 						Hero2Script.GetWeaponWieldedByHeroScript().ChangeSwingDirection();
@@ -702,7 +702,7 @@ public class TouchControl : MonoBehaviour {
 					P2LeftButtonPressed = false;
 				}
 				
-				if(Input.GetKeyUp(KeyCode.RightArrow) && !Hero2Script.GetIsDead()) {
+				if(Input.GetKeyUp(KeyCode.RightArrow) && !Hero2Script.GetIsDead() && !GameMaster.GM.GetGameSupposedToBePaused()) {
 					
 					// Only stop swinging, if the left button isn't pressed at the same time
 					if(P2LeftButtonPressed == false){

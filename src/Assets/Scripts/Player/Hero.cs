@@ -259,7 +259,7 @@ public class Hero : MonoBehaviour {
 
 	private void UpdateBars () {
 		if (HPBar) {
-			HPBar.transform.localScale = new Vector3(HPBarOriginalScaleX * HP / HPMax, HPBar.transform.localScale.y, HPBar.transform.localScale.z);
+			HPBar.transform.localScale = new Vector3(HPBarOriginalScaleX * Mathf.Max(HP, 0f) / HPMax, HPBar.transform.localScale.y, HPBar.transform.localScale.z);
 		}
 		if (ManaBar) {
 			ManaBar.transform.localScale = new Vector3(ManaBarOriginalScaleX * Mana / ManaMax, ManaBar.transform.localScale.y, ManaBar.transform.localScale.z);
