@@ -191,9 +191,9 @@ public static class Scenes
 		return effect;
 	}
 
-	static PlayerButton ControlButton(string name, GameObject parent)
+	static PlayerButton ControlButton(string name, GameObject parent, bool active = true)
 	{
-		GameObject button = Sprite(name, parent, null, "UI");
+		GameObject button = Sprite(name, parent, null, "UI", active);
 		PlayerButton script = button.AddComponent<PlayerButton>();
 		script.PressedFX = Sprite("PressedFX", button, null, "UI", false);
 		return script;
@@ -335,9 +335,10 @@ public static class Scenes
 		{
 			GameObject hpFrame = Sprite(knight.name + "HPBarFrame", bars);
 			GameObject manaFrame = Sprite(knight.name + "ManaBarFrame", bars);
-			hpFrame.transform.localPosition = manaFrame.transform.localPosition = new Vector3(knight == hero ? -5f : 5f, 0f, 0f);
 			knight.GetComponent<Hero>().HPBar = Sprite(knight.name + "HPBar", hpFrame);
 			knight.GetComponent<Hero>().ManaBar = Sprite(knight.name + "ManaBar", manaFrame);
+			// the fills are made first, so that they move with their frames
+			hpFrame.transform.localPosition = manaFrame.transform.localPosition = new Vector3(knight == hero ? -5f : 5f, 0f, 0f);
 			frames.Add(hpFrame);
 			frames.Add(manaFrame);
 			if (knight == hero2)
@@ -357,10 +358,11 @@ public static class Scenes
 		Sprite("TwoPlayerTutorialText", twoPlayerTutorial).AddComponent<TutorialText>().PauseButton = pauseButton;
 
 		GameObject controls = Obj("Controls", ui);
-		PlayerButton p1Button = ControlButton("P1Button", controls), p2Button = ControlButton("P2Button", controls);
+		// player 2's buttons stay hidden until a two-knight game starts
+		PlayerButton p1Button = ControlButton("P1Button", controls), p2Button = ControlButton("P2Button", controls, false);
 		PlayerButton p1Left = ControlButton("P1LeftButton", controls), p1Right = ControlButton("P1RightButton", controls);
 		PlayerButton p1LeftHalf = ControlButton("P1LeftButtonHalf", controls), p1RightHalf = ControlButton("P1RightButtonHalf", controls);
-		PlayerButton p2Left = ControlButton("P2LeftButton", controls), p2Right = ControlButton("P2RightButton", controls);
+		PlayerButton p2Left = ControlButton("P2LeftButton", controls, false), p2Right = ControlButton("P2RightButton", controls, false);
 		p1LeftHalf.transform.localPosition = new Vector3(-6f, -4f, 0f);
 		p1RightHalf.transform.localPosition = new Vector3(-3f, -4f, 0f);
 

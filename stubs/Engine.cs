@@ -208,12 +208,18 @@ namespace UnityEngine
 				if (!c.awoken && !c.destroyed && c.gameObject.activeInHierarchy) Wake(c);
 		}
 
+		// Start runs once, before the first Update or physics step of a running component.
+		static void RunPendingStarts()
+		{
+			foreach (Component c in components.ToList())
+				if (c.awoken && !c.started && Runnable(c)) { c.started = true; Call(c, "Start"); }
+		}
+
 		// One frame of the player loop.
 		public static void Step()
 		{
 			Time.Advance(FrameSeconds);
-			foreach (Component c in components.ToList())
-				if (c.awoken && !c.started && Runnable(c)) { c.started = true; Call(c, "Start"); }
+			RunPendingStarts();
 			if (Time.timeScale > 0f)
 				foreach (Component c in components.ToList()) if (c.started && Runnable(c)) Call(c, "FixedUpdate");
 			foreach (Component c in components.ToList()) if (c.started && Runnable(c)) Call(c, "Update");
@@ -227,6 +233,7 @@ namespace UnityEngine
 		// messages when either collider is a trigger, collision messages otherwise.
 		public static void Contact(GameObject a, GameObject b, Vector2? point = null)
 		{
+			RunPendingStarts();
 			Collider2D ca = a.GetComponent<Collider2D>(), cb = b.GetComponent<Collider2D>();
 			if (ca == null || cb == null || !ca.enabled || !cb.enabled || !a.activeInHierarchy || !b.activeInHierarchy) return;
 			if (Physics2D.GetIgnoreLayerCollision(a.layer, b.layer) || Physics2D.IsIgnored(ca, cb)) return;

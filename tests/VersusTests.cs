@@ -89,6 +89,7 @@ public class VersusTests
 		Assert.True(GameMaster.GM.GetP2Ready());
 		Ready();
 		Assert.True(GameMaster.GM.GetGameStarted());
+		Assert.Null(GameObject.Find("P2LeftButton") ?? GameObject.Find("P2RightButton") ?? GameObject.Find("P2Button"));
 		Hero green = Knight("Player");
 		Play.StrikeUntil(Knight("Player2").GetWeaponWieldedByHeroScript(), green.gameObject, green.GetIsDead);
 		Play.Frames(120);
