@@ -40,6 +40,25 @@ public class LevelStartTests
 	}
 
 	[Fact]
+	public void ASecondManagerWakingLeavesTheFirstInCharge()
+	{
+		Play.Level(0);
+		Play.StartMission("Axe");
+		Component[] managers = { GameMaster.GM, LevelArraysInfo.LAI, Properties.PR, ScoreUI.SUI, StarFlow.SF, BonusMessageHandler.BMH,
+			LauncherHandler.LH, AdsByUnity.ABU, Achievements.ACH };
+		// a second of each wakes beside the first: the first stays the one all scripts reach
+		foreach (Component manager in managers) new GameObject("Copy").AddComponent(manager.GetType());
+		Play.Frames(1);
+		Assert.Equal(managers, new Component[] { GameMaster.GM, LevelArraysInfo.LAI, Properties.PR, ScoreUI.SUI, StarFlow.SF,
+			BonusMessageHandler.BMH, LauncherHandler.LH, AdsByUnity.ABU, Achievements.ACH });
+		Assert.All(managers, manager => Assert.True(manager));
+
+		Enemy skeleton = Play.LaunchEnemy(new Vector3(1f, 1f, 0f));
+		Play.StrikeUntil(Play.Weapon(Play.Hero), skeleton.gameObject, skeleton.GetIsDead);
+		Assert.Equal(100, ScoreUI.SUI.GetScoreDuringLevel());
+	}
+
+	[Fact]
 	public void TheFirstPlayShowsHowToPlayBeforeTheBriefing()
 	{
 		Play.Scene("Game", "GameMode=1p", "CurrentLevelIndex=0", "CurrentLevel=1", "CurrentMission=1", "MissionType=1");

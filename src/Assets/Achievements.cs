@@ -7,7 +7,7 @@ public class Achievements : MonoBehaviour {
 
 	void Awake () {
 		if(ACH != null){
-			Destroy(ACH); // do not have more than one instance
+			Destroy(this); // do not have more than one instance
 		}
 		else{
 			ACH = this; // this script will be the ref

@@ -10,7 +10,7 @@ public class AdsByUnity : MonoBehaviour {
 	
 	void Awake () {
 		if(ABU != null){
-			Destroy(ABU); // do not have more than one instance
+			Destroy(this); // do not have more than one instance
 		}
 		else{
 			ABU = this; // this script will be the ref

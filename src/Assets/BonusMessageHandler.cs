@@ -19,7 +19,7 @@ public class BonusMessageHandler : MonoBehaviour
 	void Awake ()
 	{
 		if(BMH != null){
-			Destroy(BMH); // do not have more than one instance
+			Destroy(this); // do not have more than one instance
 		}
 		else{
 			BMH = this; // this script will be the ref

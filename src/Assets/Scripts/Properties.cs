@@ -85,7 +85,7 @@ public class Properties : MonoBehaviour
 	void Awake ()
 	{
 		if (PR != null) {
-			Destroy (PR);
+			Destroy (this);
 		} else {
 			PR = this;
 		}

@@ -56,7 +56,7 @@ public class ScoreUI : MonoBehaviour
 	{
 		if (SUI != null)
 		{
-			Destroy (SUI);
+			Destroy (this);
 		}
 		else
 		{

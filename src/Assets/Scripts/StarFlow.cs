@@ -18,7 +18,7 @@ public class StarFlow : MonoBehaviour {
 
 	void Awake () {
 		if (SF != null) {
-			Destroy(SF);
+			Destroy(this);
 		} else {
 			SF = this;
 		}

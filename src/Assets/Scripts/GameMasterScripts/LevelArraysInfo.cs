@@ -29,7 +29,7 @@ public class LevelArraysInfo : MonoBehaviour {
 	void Awake () {
 		
 		if (LAI != null) {
-			Destroy(LAI);
+			Destroy(this);
 		} else {
 			LAI = this;
 		}

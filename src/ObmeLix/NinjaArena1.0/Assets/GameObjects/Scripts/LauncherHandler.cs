@@ -25,7 +25,7 @@ public class LauncherHandler : MonoBehaviour {
 
 	void Awake () {
 		if(LH != null) {
-			Destroy(LH);
+			Destroy(this);
 		} else {
 			LH = this;
 		}

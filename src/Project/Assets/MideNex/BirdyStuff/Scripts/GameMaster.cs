@@ -164,7 +164,7 @@ public class GameMaster : MonoBehaviour
     {
         if (GM != null)
         {
-            Destroy (GM);
+            Destroy (this);
         }
         else
         {
