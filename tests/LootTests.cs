@@ -25,6 +25,7 @@ public class LootTests
 		boxes.LaunchNextProjectile(new Vector3(2f, 1f, 0f), false);
 		Play.Frames(1);
 		GameObject box = Play.Find("Box");
+		Assert.True(box.collider2D.enabled && box.rigidbody2D.gravityScale == 1f);
 
 		// the first draw after the hit chooses the row of Breakable's table (2 to 7 for a box)
 		Random.seed = 11;
@@ -32,6 +33,7 @@ public class LootTests
 		Random.seed = 11;
 		Play.Strike(Play.Weapon(Play.Hero), box);
 		Assert.False(box.activeSelf);
+		Assert.False(box.collider2D.enabled || box.rigidbody2D.gravityScale != 0f);
 		string[] expected = row < 3f ? new[] { "GemSmall", "GoldBig", "HeartSmall" } : row < 4f ? new[] { "GemSmall", "GoldBig" }
 			: row < 5f ? new[] { "GemSmall", "GoldSmall" } : row < 6f ? new[] { "GoldSmall" } : new string[0];
 		Assert.Equal(expected, Launched());

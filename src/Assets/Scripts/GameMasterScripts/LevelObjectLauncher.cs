@@ -172,7 +172,7 @@ public class LevelObjectLauncher : MonoBehaviour {
 		if(CurrentProjectile.tag!="Enemy"){
 			CurrentProjectile.SetActive(true);
 		}
-		if(rigidbody2D){
+		if(CurrentProjectile.rigidbody2D){
 			CurrentProjectile.rigidbody2D.gravityScale = 1f;
 			CurrentProjectile.collider2D.enabled = true;
 		}
@@ -191,7 +191,7 @@ public class LevelObjectLauncher : MonoBehaviour {
 	}
 	
 	public void DeactivateProjectile(GameObject CurrentProjectile, int CurrentProjectileIndex){
-		if(rigidbody2D){
+		if(CurrentProjectile.rigidbody2D){
 			CurrentProjectile.rigidbody2D.gravityScale = 0f;
 			CurrentProjectile.collider2D.enabled = false;
 			CurrentProjectile.rigidbody2D.velocity = Vector2.zero;
