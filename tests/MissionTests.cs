@@ -114,7 +114,10 @@ public class MissionTests
 		Play.Level(14);
 		Play.Frames(1);
 		Assert.Contains("BossTutorialText: SLAY THE UNDEAD CHAMPION", Play.Show());
-		Assert.Equal("LEVEL 15:\nSLAY THE UNDEAD CHAMPION", GameObject.Find("UI").GetComponentsInChildren<MissionBriefing>(true)[0].GetComponent<tk2dTextMesh>().text);
+		MissionBriefing briefing = GameObject.Find("UI").GetComponentsInChildren<MissionBriefing>(true)[0];
+		Assert.Equal("LEVEL 15:\nSLAY THE UNDEAD CHAMPION", briefing.GetComponent<tk2dTextMesh>().text);
+		briefing.SetNewMissionBriefing(30, 2, 4);
+		Assert.Equal("LEVEL 30:\nSLAY THE UNDEAD CHAMPION", briefing.GetComponent<tk2dTextMesh>().text);
 		Play.StartMission("Axe");
 
 		Enemy[] bosses = GameObject.Find("BossParent").GetComponentsInChildren<Enemy>();

@@ -51,6 +51,8 @@ public class MissionBriefing : MonoBehaviour {
 	}
 	
 	public void SetNewMissionBriefing (int currentLevel, int currentMission, int currentMissionType) {
+		Level = currentLevel;
+		Mission = currentMission;
 		if (currentMissionType == 1) {
 			MissionBriefTextMesh.text = "LEVEL " + Level + TextMissionType1;
 		} else if (currentMissionType == 2) {
