@@ -74,6 +74,13 @@ public class VersusTests
 		StartDuel("OneHeadShotKillsOn=1", "VSScoreP1=2");
 		Ready();
 		Hero purple = Knight("Player2");
+		// crossed weapons: the strike turns the other weapon against the striker's turn; a weapon that does not turn pushes one way
+		WieldedWeapon greenWeapon = Knight("Player").GetWeaponWieldedByHeroScript(), purpleWeapon = purple.GetWeaponWieldedByHeroScript();
+		greenWeapon.rigidbody2D.angularVelocity = -300f;
+		purpleWeapon.rigidbody2D.angularVelocity = 0f;
+		Play.Strike(greenWeapon, purpleWeapon.gameObject, 1f);
+		Assert.True(purpleWeapon.rigidbody2D.angularVelocity > 0f);
+		Assert.False(float.IsNaN(greenWeapon.rigidbody2D.angularVelocity));
 		Play.Strike(Knight("Player").GetWeaponWieldedByHeroScript(), purple.transform.FindChild("Head").gameObject, 1f);
 		Assert.True(purple.GetIsDead());
 		Assert.Equal(3, PlayerPrefs.GetInt("VSScoreP1"));

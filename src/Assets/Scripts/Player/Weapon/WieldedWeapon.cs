@@ -952,13 +952,13 @@ public class WieldedWeapon : MonoBehaviour {
 			}
 			else if (Other.collider.transform.parent.tag == "Player2")							{			// Hit by player 2
 				WeaponAudioScript.PlayWeaponOnWeaponSound();
-				Other.transform.rigidbody2D.AddTorque(-rigidbody2D.angularVelocity/rigidbody2D.angularVelocity*PushForce*0.5f);
+				Other.transform.rigidbody2D.AddTorque(-Mathf.Sign(rigidbody2D.angularVelocity)*PushForce*0.5f);
 				if(GameMaster.GM.GetGameMode() == "vs"){
 					Other.transform.rigidbody2D.AddForce(rigidbody2D .velocity.normalized*rigidbody2D .velocity.sqrMagnitude*PushForce*0.1f + rigidbody2D .velocity.normalized*AddedForce);
 				}
 			}
 			else if (Other.collider.transform.parent.tag == "Player")																		{		// Hit by player
-				Other.transform.rigidbody2D.AddTorque(-rigidbody2D.angularVelocity/rigidbody2D.angularVelocity*PushForce*0.5f);
+				Other.transform.rigidbody2D.AddTorque(-Mathf.Sign(rigidbody2D.angularVelocity)*PushForce*0.5f);
 				if(GameMaster.GM.GetGameMode() == "vs"){
 					Other.transform.rigidbody2D.AddForce(rigidbody2D .velocity.normalized*rigidbody2D .velocity.sqrMagnitude*PushForce*0.1f + rigidbody2D .velocity.normalized*AddedForce);
 				}
