@@ -35,6 +35,22 @@ public class CombatTests
 		Play.Frames(20);
 		Play.Strike(axe, skeleton.gameObject, 100f);
 		Assert.True(skeleton.GetIsDead());
+
+		// an officer (it has officer sprites) has 1.8 times the HP: it stands the two hits
+		Play.Level(0);
+		foreach (Enemy enemy in Play.Find("EnemiesParent").GetComponentsInChildren<Enemy>())
+			enemy.OfficerSprites = new[] { Scenes.Obj("OfficerHelmet", enemy.gameObject).AddComponent<tk2dSprite>() };
+		Play.StartMission("Axe");
+		Enemy officer = Play.LaunchEnemy(new Vector3(2f, 1f, 0f));
+		axe = Play.Weapon(Play.Hero);
+		for (int hit = 0; hit < 2; hit++)
+		{
+			Play.Strike(axe, officer.gameObject, 100f);
+			Play.Frames(20);
+		}
+		Assert.False(officer.GetIsDead());
+		Play.Strike(axe, officer.gameObject, 100f);
+		Assert.True(officer.GetIsDead());
 		Play.NoErrors();
 	}
 

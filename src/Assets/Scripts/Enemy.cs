@@ -204,6 +204,8 @@ public class Enemy : MonoBehaviour {
 		OriginalColor = OwnSprite.color;
 		GauntletSprite.color = OriginalColor;
 		
+		IsOfficer = OfficerSprites.Length > 0; // an officer wears its officer sprites
+		
 		// if based on type -> skeleton... etc
 		if (gameObject.name == "Skeleton") {
 			HP = PropertiesScript.GetSkeletonHP() * ScaleMultiplier * ScaleMultiplier * ScaleMultiplier; // cubic multiplier volume calculation
