@@ -181,6 +181,9 @@ public class MenuTests
 		Assert.True(Shown("SecondText"));
 		Play.Frames(3 * 30);
 		Assert.True(Shown("MainMenuButton"));
+		Assert.False(Shown("Credits"));
+		Play.Frames(15);
+		Assert.True(Shown("Credits"));
 
 		Play.Run("click CampaignOutro OpenMainMenu");
 		Assert.Equal("MainMenu", Application.loadedLevelName);

@@ -66,6 +66,13 @@ public class CampaignOutro : MonoBehaviour {
 		}
 		
 		ThirdToAppear.SetActive(true);
+		
+		while(Time.time < StartTime + SecondsBeforeFourthObject)
+		{
+			yield return null;
+		}
+		
+		FourthToAppear.SetActive(true);
 	}
 	
 	IEnumerator TypeText(string textToWrite, tk2dTextMesh textMesh)
