@@ -37,6 +37,11 @@ public class VersusTests
 		int arena = PlayerPrefs.GetInt("CurrentLevel");
 		Assert.Contains(arena, LevelArraysInfo.LAI.GetVSLevelOptions());
 		Assert.Equal("Level" + arena, GameObject.Find("LevelSpecificObjects").GetComponentsInChildren<LevelSetup>().Single().name);
+		// each load draws an arena: the last of the options comes up too
+		int last = LevelArraysInfo.LAI.GetVSLevelOptions().Last();
+		for (int load = 0; load < 60 && PlayerPrefs.GetInt("CurrentLevel") != last; load++) Engine.LoadScene("Game");
+		Assert.Equal(last, PlayerPrefs.GetInt("CurrentLevel"));
+		Play.Frames(1);
 		string weapon = Knight("Player").GetWeaponWieldedByHeroScript().name;
 		Assert.Equal(weapon, Knight("Player2").GetWeaponWieldedByHeroScript().name);
 		Play.Run("click InGameTutorial InactivateTutorial");

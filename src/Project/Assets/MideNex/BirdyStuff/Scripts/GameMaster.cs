@@ -993,7 +993,7 @@ public class GameMaster : MonoBehaviour
     void RandomizeLevel()
     {
 
-        int randomIndex = Random.Range (0, LevelArraysInfo.LAI.GetVSLevelOptions ().Length - 1);
+        int randomIndex = Random.Range (0, LevelArraysInfo.LAI.GetVSLevelOptions ().Length);
 
         CurrentLevel = LevelArraysInfo.LAI.GetVSLevelOptionsMemberByIndex (randomIndex);
 
