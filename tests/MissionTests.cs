@@ -16,11 +16,17 @@ public class MissionTests
 		Play.Level(0);
 		Play.StartMission("Axe");
 		WieldedWeapon axe = Play.Weapon(Play.Hero);
-		for (int i = 0; i < 6; i++)
+		Enemy[] skeletons = Enumerable.Range(0, 6).Select(i => Play.LaunchEnemy(new Vector3(i, 1f, 0f))).ToArray();
+		for (int i = 0; i < 5; i++) Play.StrikeUntil(axe, skeletons[i].gameObject, skeletons[i].GetIsDead);
+		// the last of the mission and one more (the first dead, launched again) fall at once: the mission ends once
+		Play.Frames(150);
+		Enemy[] last = { skeletons[5], Play.LaunchEnemy(new Vector3(7f, 1f, 0f)) };
+		for (int hit = 0; hit < 2; hit++)
 		{
-			Enemy skeleton = Play.LaunchEnemy(new Vector3(i, 1f, 0f));
-			Play.StrikeUntil(axe, skeleton.gameObject, skeleton.GetIsDead);
+			Play.Frames(20);
+			foreach (Enemy skeleton in last) Play.Strike(axe, skeleton.gameObject, 100f);
 		}
+		Assert.True(last[0].GetIsDead() && last[1].GetIsDead());
 		Assert.Equal(2, PlayerPrefs.GetInt("LastLevelUnlocked"));
 		Assert.True(PlayerPrefsX.GetBool("NewWeaponMessageVisible"));
 

@@ -59,6 +59,15 @@ public class SettingsTests
 		Assert.Equal("Game", Application.loadedLevelName);
 		Assert.Equal(6, PlayerPrefs.GetInt("TotalKills"));
 		Assert.True(float.Parse(PlayerPrefs.GetString("TimePlayed")) > 5f);
+
+		// the app leaves and comes back (as the engine tells GameMaster), then leaves again: each second counts once
+		float played = float.Parse(PlayerPrefs.GetString("TimePlayed"));
+		Play.Frames(30);
+		GameMaster.GM.SendMessage("OnApplicationPause", true);
+		GameMaster.GM.SendMessage("OnApplicationPause", false);
+		Play.Frames(30);
+		GameMaster.GM.SendMessage("OnApplicationPause", true);
+		Assert.InRange(float.Parse(PlayerPrefs.GetString("TimePlayed")), played + 2f, played + 2.2f);
 		Assert.Equal("", AdsByUnity.ABU.GetHtmlFromUri("http://google.com"));
 		Play.NoErrors();
 	}

@@ -177,6 +177,7 @@ public class GameMaster : MonoBehaviour
     }
 
     bool RoundAlreadyWon;
+    bool LevelEndAlreadyStarted;
 
     // Update is called once per frame.
     void Update()
@@ -237,6 +238,7 @@ public class GameMaster : MonoBehaviour
 
         if (!paused)
         {
+            RealTimeGameContinued = Time.realtimeSinceStartup;
 
             if (Application.platform == RuntimePlatform.Android)
             {
@@ -910,8 +912,9 @@ public class GameMaster : MonoBehaviour
                     }
                 }
 
-                if (MissionFailed || VictoryConditionsMet)
+                if ((MissionFailed || VictoryConditionsMet) && !LevelEndAlreadyStarted)
                 {
+                    LevelEndAlreadyStarted = true;
                     StartCoroutine(WaitAndEndLevel(3f));
                 }
 
