@@ -49,7 +49,7 @@ public class ArrowHead : MonoBehaviour
 			{
 				if(Other.collider.transform.parent.tag == "Player" || Other.collider.transform.parent.tag == "Player2")
 				{
-					Hero HeroScript = Other.transform.parent.GetComponent<Hero>();
+					Hero HeroScript = Other.collider.transform.parent.GetComponent<Hero>();
 					if(HeroScript.GetTakingDamage() == false) // prevent invincibility frames from original script
 					{
 						HeroScript.TakeDamage(ArrowDamage, 0.0f, gameObject, false);
@@ -57,7 +57,7 @@ public class ArrowHead : MonoBehaviour
 				}
 				else if(Other.collider.transform.parent.tag == "Enemy")
 				{
-					Enemy EnemyScript = Other.transform.parent.GetComponent<Enemy>();
+					Enemy EnemyScript = Other.collider.transform.parent.GetComponent<Enemy>();
 					if(EnemyScript.GetTakingDamage() == false) // prevent invincibility frames from original script
 					{
 						EnemyScript.TakeDamage(ArrowDamage, 0.0f, gameObject, false, true);
