@@ -69,6 +69,15 @@ public class SettingsTests
 		GameMaster.GM.SendMessage("OnApplicationPause", true);
 		Assert.InRange(float.Parse(PlayerPrefs.GetString("TimePlayed")), played + 2f, played + 2.2f);
 		Assert.Equal("", AdsByUnity.ABU.GetHtmlFromUri("http://google.com"));
+		// a network that never answers (a proxy on this machine that says nothing) holds the game two seconds at most
+		var silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		silent.Start();
+		System.Net.IWebProxy proxy = System.Net.WebRequest.DefaultWebProxy;
+		System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("http://" + silent.LocalEndpoint);
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		try { Assert.Equal("", AdsByUnity.ABU.GetHtmlFromUri("http://google.com")); }
+		finally { System.Net.WebRequest.DefaultWebProxy = proxy; silent.Stop(); }
+		Assert.InRange(clock.Elapsed.TotalSeconds, 0, 4);
 		Play.NoErrors();
 	}
 }

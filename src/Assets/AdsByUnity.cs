@@ -67,6 +67,8 @@ public class AdsByUnity : MonoBehaviour {
 		string html = string.Empty;
 		
 		HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create(resource);
+		req.Timeout = 2000; // a slow or unreachable network holds the game no longer than this
+		req.ReadWriteTimeout = 2000;
 		try
 		{
 			using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
