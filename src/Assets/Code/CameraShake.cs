@@ -39,6 +39,12 @@ public class CameraShake : MonoBehaviour {
 							OriginalPos.z);
 			
 			shake_intensity -= shake_decay;
+			
+			if(shake_intensity <= 0)
+			{
+				T.rotation = originRotation;
+				T.position = new Vector3(originPosition.x, originPosition.y, OriginalPos.z);
+			}
 		}
 	}
 	
@@ -47,10 +53,10 @@ public class CameraShake : MonoBehaviour {
 		originPosition = T.position;
 		originRotation = Quaternion.AngleAxis(0, Vector3.forward);
 		
-		shake_intensity = .05f;
+		shake_intensity = .05f * shakeMultiplier;
 		shake_decay = 0.01f;
 		
-		CamScript.ZoomFactor += 0.035f;
+		CamScript.ZoomFactor += 0.035f * shakeMultiplier;
 	}
 	
 	public void CustomShake(float shakeIntensity, float shakeDecay, float zoomAmount)
