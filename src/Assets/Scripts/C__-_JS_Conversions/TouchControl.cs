@@ -164,7 +164,7 @@ public class TouchControl : MonoBehaviour {
 										P1RightButtonTouchedThisFrame = true;
 										
 									}
-								}else if(touch.position.x > Screen.width / 2){
+								}else if(touch.position.x > Screen.width / 2 && !PlayerPrefsX.GetBool("OneHandControlsOnLeft")){
 									if(ray.origin.x < Player1ButtonLeftHalf.transform.position.x){
 									
 										P1LeftButtonTouchedThisFrame = true;
