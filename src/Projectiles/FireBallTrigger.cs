@@ -31,7 +31,7 @@ public class FireBallTrigger : MonoBehaviour
 		
 		DamageDoneByFireBall*=GetComponent<CircleCollider2D>().radius-Vector3.Distance(transform.parent.position, other.transform.position);
 		
-		if (DamageDoneByFireBall<0)DamageDoneByFireBall*=-1;
+		if (DamageDoneByFireBall<0)DamageDoneByFireBall=0;
 
 		if (other.tag == "Enemy")
 		{
