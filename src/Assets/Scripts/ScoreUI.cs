@@ -324,7 +324,9 @@ public class ScoreUI : MonoBehaviour
 		
 		ScaleUpEffectScript.StartScaleEffect();
 		
-		StarFlow.SF.StartStarFlowToScoreUI(scoreSourcePosition, addedScore);
+		if (useParticles) {
+			StarFlow.SF.StartStarFlowToScoreUI(scoreSourcePosition, addedScore);
+		}
 	}
 	
 	public void UnloadStarsAtLevelEnd()
