@@ -76,10 +76,10 @@ public class Collectable : MonoBehaviour {
 			}	
 		}
 		
-		//For hearts and gems and gold, set property, but override for small and big
-		if (CollectableName.Contains("Small")) {
+		//For hearts and gems, set property for small and big (gold has its own above)
+		if (!IncreasesGold && CollectableName.Contains("Small")) {
 			ContainedValue = PropertiesScript.GetCollectableSmallValue();
-		} else if (CollectableName.Contains("Big")) {
+		} else if (!IncreasesGold && CollectableName.Contains("Big")) {
 			ContainedValue = PropertiesScript.GetCollectableBigValue();
 		}
 		
