@@ -11,7 +11,9 @@ public class ScaleFXOnEnable : MonoBehaviour
 	
 	void OnEnable() 
 	{
-		OriginalScale = transform.localScale;
+		if (!ScaleEffectActive) { // an effect cut short by a disable keeps the original it had
+			OriginalScale = transform.localScale;
+		}
 		
 		StartScaleEffect();
 	}
