@@ -20,7 +20,7 @@ public class FPSDisplay : MonoBehaviour
 	void Update()
 	{
 		timeleft -= Time.unscaledDeltaTime;
-		accum += Time.timeScale/Time.unscaledDeltaTime;
+		accum += 1f/Time.unscaledDeltaTime;
 		
 		frames++;
 		
