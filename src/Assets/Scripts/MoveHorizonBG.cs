@@ -41,7 +41,7 @@ public class MoveHorizonBG : MonoBehaviour {
 			t.position = new Vector3(t.position.x, (CamT.position.y - OriginalPosY) / ParallaxOffsetY, t.position.z);
 		} else if (ParallaxOffsetY != 0) {
 			t.position = new Vector3((CamT.position.x - OriginalPosX) / ParallaxOffsetX, (CamT.position.y - OriginalPosY) / ParallaxOffsetY, t.position.z);
-		} else {
+		} else if (ParallaxOffsetX != 0) {
 			t.position = new Vector3((CamT.position.x - OriginalPosX) / ParallaxOffsetX, t.position.y, t.position.z);
 		}
 	}
