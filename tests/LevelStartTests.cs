@@ -44,13 +44,13 @@ public class LevelStartTests
 	{
 		Play.Level(0);
 		Play.StartMission("Axe");
-		Component[] managers = { GameMaster.GM, LevelArraysInfo.LAI, Properties.PR, ScoreUI.SUI, StarFlow.SF, BonusMessageHandler.BMH,
-			LauncherHandler.LH, AdsByUnity.ABU, Achievements.ACH };
+		Component[] Registered() { return new Component[] { GameMaster.GM, LevelArraysInfo.LAI, Properties.PR, ScoreUI.SUI, StarFlow.SF,
+			BonusMessageHandler.BMH, LauncherHandler.LH, AdsByUnity.ABU, Achievements.ACH }; }
+		Component[] managers = Registered();
 		// a second of each wakes beside the first: the first stays the one all scripts reach
 		foreach (Component manager in managers) new GameObject("Copy").AddComponent(manager.GetType());
 		Play.Frames(1);
-		Assert.Equal(managers, new Component[] { GameMaster.GM, LevelArraysInfo.LAI, Properties.PR, ScoreUI.SUI, StarFlow.SF,
-			BonusMessageHandler.BMH, LauncherHandler.LH, AdsByUnity.ABU, Achievements.ACH });
+		Assert.Equal(managers, Registered());
 		Assert.All(managers, manager => Assert.True(manager));
 
 		Enemy skeleton = Play.LaunchEnemy(new Vector3(1f, 1f, 0f));
