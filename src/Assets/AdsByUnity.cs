@@ -32,17 +32,17 @@ public class AdsByUnity : MonoBehaviour {
 
 	public void ShowAd(string levelToLoadAfterAd)
 	{
-		bool isOuyaBool = false;
+		bool isConnected = false;
 
-		// Turn isOuyaBool true only if the fetched page start looks like a regular web page
+		// Turn isConnected true only if the fetched page start looks like a regular web page
 		string sHtml = GetHtmlFromUri("http://google.com");
 
 		if(sHtml.Contains("schema.org/WebPage"))
 		{
-			isOuyaBool = true;
+			isConnected = true;
 		}
 		
-		if(isOuyaBool == false || TriedToShowAdDuringLevel == true)
+		if(isConnected == false || TriedToShowAdDuringLevel == true)
 		{
 			// Just load the level, dont bother with videos
 			Application.LoadLevel(levelToLoadAfterAd);

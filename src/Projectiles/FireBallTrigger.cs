@@ -21,7 +21,7 @@ public class FireBallTrigger : MonoBehaviour
 	{	
 		float DamageDoneByFireBall=Properties.PR.GetFireBallDamage();
 		
-		float f = 10f;
+		float PushMultiplier = 10f;
 		
 		// FIND OUT BASED ON HOW FAR AWAY THE ENEMY IS, HOW MUCH DAMAGE THE UNIT WILL TAKE
 		// THIS IS TO AVOID A SITUATION THAT ALL ENEMIES IN THE AREA TAKE THE SAME, MAX DAMAGE EVEN WITH SKILLS THAT REDUCE DAMAGE.
@@ -35,18 +35,18 @@ public class FireBallTrigger : MonoBehaviour
 
 		if (other.tag == "Enemy")
 		{
-			other.GetComponent<Enemy>().TakeDamage(DamageDoneByFireBall, DamageDoneByFireBall*f, transform.parent.gameObject, false, true);
+			other.GetComponent<Enemy>().TakeDamage(DamageDoneByFireBall, DamageDoneByFireBall*PushMultiplier, transform.parent.gameObject, false, true);
 		}
 		else
 			if (other.tag == "Player"||other.tag == "Player2")
 			{
-				other.GetComponent<Hero>().TakeDamage(DamageDoneByFireBall, DamageDoneByFireBall*f, transform.parent.gameObject, false);
+				other.GetComponent<Hero>().TakeDamage(DamageDoneByFireBall, DamageDoneByFireBall*PushMultiplier, transform.parent.gameObject, false);
 			}
 			else
 				if (other.tag == "Breakable")
 				{
 					
-					other.GetComponent<Breakable>().TakeDamage(0, DamageDoneByFireBall*f, transform.parent.gameObject);
+					other.GetComponent<Breakable>().TakeDamage(0, DamageDoneByFireBall*PushMultiplier, transform.parent.gameObject);
 				}
 	}
 }

@@ -53,15 +53,15 @@ public class CloudMovement : MonoBehaviour {
 	}
 	
 	void SetCloud () {
-		float tempVar = Random.Range(0, 1000);
-		if (tempVar < 500)
+		float RandomVal = Random.Range(0, 1000);
+		if (RandomVal < 500)
 			HeadingRight = true;
 		else
 			HeadingRight = false;
-		MovementSpeed = 0.000006f*tempVar;
+		MovementSpeed = 0.000006f*RandomVal;
 		
-		tempVar = Random.Range(0, 1000);
-		ScalingSpeed = 0.0000008f*tempVar;
+		RandomVal = Random.Range(0, 1000);
+		ScalingSpeed = 0.0000008f*RandomVal;
 		
 		Vector3 tempWorldPoint = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0));
 		MaxDistanceFromCamera = tempWorldPoint.x/1.6f;

@@ -773,7 +773,7 @@ public class WieldedWeapon : MonoBehaviour {
 
 	private void OnCollisionEnter2D(Collision2D Other){
 		float WeaponVelocity = 0f;
-		float AnimTimeUpdater = 1f;
+		float EffectScale = 1f;
 		
 		if ((Other.collider.tag == "Arrow") && (Other.collider.GetComponent<Arrow>() != null)) {
 			Other.collider.GetComponent<Arrow>().DestroyArrow();
@@ -793,12 +793,12 @@ public class WieldedWeapon : MonoBehaviour {
 			}
 			GameMaster.GM.AddDmg(T.name, WeaponVelocity*DamageMultiplier);
 			
-			AnimTimeUpdater = (WeaponVelocity*DamageMultiplier)/16f;
-			if (AnimTimeUpdater < 1.5f) {
-				AnimTimeUpdater = 1.5f;
+			EffectScale = (WeaponVelocity*DamageMultiplier)/16f;
+			if (EffectScale < 1.5f) {
+				EffectScale = 1.5f;
 			}
-			else if (AnimTimeUpdater > 3f) {
-				AnimTimeUpdater = 3f;
+			else if (EffectScale > 3f) {
+				EffectScale = 3f;
 			}
 		}
 
@@ -806,22 +806,22 @@ public class WieldedWeapon : MonoBehaviour {
 			WeaponAudioScript.PlayWeaponOnGroundSound();
 		}
 		else if (Other.collider.tag == "Breakable") {
-			Breakable BrickScript = Other.gameObject.GetComponent<Breakable> ();
-			if (!BrickScript.GetTakingDamage () && BrickScript.name != "Skull") {
+			Breakable BreakableScript = Other.gameObject.GetComponent<Breakable> ();
+			if (!BreakableScript.GetTakingDamage () && BreakableScript.name != "Skull") {
 				WeaponAudioScript.PlayWeaponOnWoodSound ();
 				StartCoroutine (EmitShatterParticles (Other.contacts[0].point, 1f));
 			}
-			else if(BrickScript.name == "Skull" && !BrickScript.GetTakingDamage () && T.parent.tag != "Enemy"){
-				SetHitParticleSystems(AnimTimeUpdater, Other.contacts[0].point, true);
+			else if(BreakableScript.name == "Skull" && !BreakableScript.GetTakingDamage () && T.parent.tag != "Enemy"){
+				SetHitParticleSystems(EffectScale, Other.contacts[0].point, true);
 				WeaponAudioScript.PlayWeaponOnWoodSound ();
 			}
-			BrickScript.TakeDamage(WeaponVelocity*DamageMultiplier, WeaponVelocity*PushForce/2f, gameObject);
+			BreakableScript.TakeDamage(WeaponVelocity*DamageMultiplier, WeaponVelocity*PushForce/2f, gameObject);
 		}
 		else if (Other.collider.tag == "Enemy" && CanHitEnemies) {
 			Enemy EnemyScript = Other.gameObject.GetComponent<Enemy> ();
 			if (!EnemyScript.GetTakingDamage ()) {
 				WeaponAudioScript.PlayWeaponOnSkeletonSound(EnemyScript.transform.localScale.x);
-				SetHitParticleSystems(AnimTimeUpdater, Other.contacts[0].point);
+				SetHitParticleSystems(EffectScale, Other.contacts[0].point);
 				ComboChecker(Other.contacts[0].point);
 				CheckForCriticalStrikes(WeaponVelocity*DamageMultiplier, Other.contacts[0].point);
 			}
@@ -838,7 +838,7 @@ public class WieldedWeapon : MonoBehaviour {
 			Hero HeroScript = Other.gameObject.GetComponent<Hero>();
 			if (!HeroScript.GetTakingDamage ()) {
 				WeaponAudioScript.PlayWeaponOnHeroSound();
-				SetHitParticleSystems(AnimTimeUpdater, Other.contacts[0].point);
+				SetHitParticleSystems(EffectScale, Other.contacts[0].point);
 				if(GameMaster.GM.GetGameMode () == "vs"){
 					ComboChecker(Other.contacts[0].point);
 					CheckForCriticalStrikes(WeaponVelocity*DamageMultiplier, Other.contacts[0].point);
@@ -850,7 +850,7 @@ public class WieldedWeapon : MonoBehaviour {
 			Hero HeroScript = Other.gameObject.GetComponent<Hero>();
 			if (!HeroScript.GetTakingDamage ()) {
 				WeaponAudioScript.PlayWeaponOnHeroSound();
-				SetHitParticleSystems(AnimTimeUpdater, Other.contacts[0].point);
+				SetHitParticleSystems(EffectScale, Other.contacts[0].point);
 				if(GameMaster.GM.GetGameMode () == "vs"){
 					ComboChecker(Other.contacts[0].point);
 					CheckForCriticalStrikes(WeaponVelocity*DamageMultiplier, Other.contacts[0].point);
@@ -862,7 +862,7 @@ public class WieldedWeapon : MonoBehaviour {
 			PinkKnight KnightScript = Other.gameObject.GetComponent<PinkKnight> ();
 			if (!KnightScript.GetTakingDamage ()) {
 				WeaponAudioScript.PlayWeaponOnHeroSound();
-				SetHitParticleSystems(AnimTimeUpdater, Other.contacts[0].point);
+				SetHitParticleSystems(EffectScale, Other.contacts[0].point);
 			}
 			KnightScript.TakeDamage(WeaponVelocity*DamageMultiplier, WeaponVelocity*PushForce, gameObject, false);	
 		}
@@ -876,7 +876,7 @@ public class WieldedWeapon : MonoBehaviour {
 				PinkKnight KnightScript = Other.transform.parent.gameObject.GetComponent<PinkKnight>();
 				if (!KnightScript.GetTakingDamage ()) {
 					WeaponAudioScript.PlayWeaponOnHeroSound();
-					SetHitParticleSystems(AnimTimeUpdater, Other.contacts[0].point);
+					SetHitParticleSystems(EffectScale, Other.contacts[0].point);
 				}
 				KnightScript.TakeDamage(WeaponVelocity*DamageMultiplier, WeaponVelocity*PushForce, gameObject, AddedDmgForHead);	
 			}
@@ -884,7 +884,7 @@ public class WieldedWeapon : MonoBehaviour {
 				Hero HeroScript = Other.transform.parent.gameObject.GetComponent<Hero>();
 				if (!HeroScript.GetTakingDamage ()) {
 					WeaponAudioScript.PlayWeaponOnHeroSound();
-					SetHitParticleSystems(AnimTimeUpdater, Other.contacts[0].point);
+					SetHitParticleSystems(EffectScale, Other.contacts[0].point);
 					if(GameMaster.GM.GetGameMode () == "vs"){
 						ComboChecker(Other.contacts[0].point);
 						CheckForCriticalStrikes(WeaponVelocity*DamageMultiplier, Other.contacts[0].point);
@@ -896,7 +896,7 @@ public class WieldedWeapon : MonoBehaviour {
 				Hero HeroScript = Other.transform.parent.gameObject.GetComponent<Hero>();
 				if (!HeroScript.GetTakingDamage ()) {
 					WeaponAudioScript.PlayWeaponOnHeroSound();
-					SetHitParticleSystems(AnimTimeUpdater, Other.contacts[0].point);
+					SetHitParticleSystems(EffectScale, Other.contacts[0].point);
 					if(GameMaster.GM.GetGameMode () == "vs"){
 						ComboChecker(Other.contacts[0].point);
 						CheckForCriticalStrikes(WeaponVelocity*DamageMultiplier, Other.contacts[0].point);
@@ -909,7 +909,7 @@ public class WieldedWeapon : MonoBehaviour {
 				EnemyScript.SetHasBeenHitByAPlayer();
 				if (!EnemyScript.GetTakingDamage ()) {
 					WeaponAudioScript.PlayWeaponOnSkeletonSound(EnemyScript.transform.localScale.x);
-					SetHitParticleSystems(AnimTimeUpdater, Other.contacts[0].point);
+					SetHitParticleSystems(EffectScale, Other.contacts[0].point);
 					ComboChecker(Other.contacts[0].point);
 					CheckForCriticalStrikes(WeaponVelocity*DamageMultiplier, Other.contacts[0].point);
 					
@@ -964,7 +964,7 @@ public class WieldedWeapon : MonoBehaviour {
 				}
 			}
 			
-			StartCoroutine(EmitSparkParticles(Other.contacts[0].point, AnimTimeUpdater));
+			StartCoroutine(EmitSparkParticles(Other.contacts[0].point, EffectScale));
 		}
 	}
 }
