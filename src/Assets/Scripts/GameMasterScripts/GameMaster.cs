@@ -1814,39 +1814,39 @@ public class GameMaster : MonoBehaviour
         }
 
         
-        float adviserThrower = 66;
+        float ShowAdPercentage = 66;
 
         if (GameMode == "vs")
         {
-            adviserThrower = 33;
+            ShowAdPercentage = 33;
         }
         else if (MissionFailed)
         {
             if (Time.timeSinceLevelLoad > 100)
             {
-                adviserThrower = 33;
+                ShowAdPercentage = 33;
 
             }
             else if (Time.timeSinceLevelLoad > 50)
             {
-                adviserThrower = 10;
+                ShowAdPercentage = 10;
 
             }
             else
             {
-                adviserThrower = 0;
+                ShowAdPercentage = 0;
             }
         }
         
         else if (VictoryConditionsMet)
         {
-            adviserThrower = 100;
+            ShowAdPercentage = 100;
         }
 
 
 
 
-        if (Random.Range(0f, 100f) < adviserThrower)
+        if (Random.Range(0f, 100f) < ShowAdPercentage)
         {
             AdsByUnity.ABU.ShowAd(Application.loadedLevelName);
         }
