@@ -1727,30 +1727,30 @@ public class GameMaster : MonoBehaviour
 
         if (GameMode == "1p")
         {
-            Physics2D.IgnoreLayerCollision(9, 9);
-            Physics2D.IgnoreLayerCollision(8, 8);
+            Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Enemy"), LayerMask.NameToLayer("Enemy"));
+            Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Hero"), LayerMask.NameToLayer("Hero"));
         }
         else if (GameMode == "2p")
         {
 
-            Physics2D.IgnoreLayerCollision(9, 9);
+            Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Enemy"), LayerMask.NameToLayer("Enemy"));
 
-            Physics2D.IgnoreLayerCollision(8, 8);
+            Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Hero"), LayerMask.NameToLayer("Hero"));
 
-            Physics2D.IgnoreLayerCollision(10, 10);
+            Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Hero2"), LayerMask.NameToLayer("Hero2"));
 
-            Physics2D.IgnoreLayerCollision(8, 10);
+            Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Hero"), LayerMask.NameToLayer("Hero2"));
         }
         else if (GameMode == "vs")
         {
             
-            Physics2D.IgnoreLayerCollision(9, 9);
+            Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Enemy"), LayerMask.NameToLayer("Enemy"));
 
-            Physics2D.IgnoreLayerCollision(8, 8);
+            Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Hero"), LayerMask.NameToLayer("Hero"));
 
-            Physics2D.IgnoreLayerCollision(10, 10);
+            Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Hero2"), LayerMask.NameToLayer("Hero2"));
 
-            Physics2D.IgnoreLayerCollision(8, 10, false);
+            Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Hero"), LayerMask.NameToLayer("Hero2"), false);
         }
     }
 
