@@ -47,21 +47,16 @@ public class LevelObjectLauncher : MonoBehaviour {
 			Projectiles[i]=child.gameObject;
 			ProjectilesActivated[i]=false;
 			if(child.tag=="Collectable"){
-				Collectable Collect = child.GetComponent<Collectable>();
-				Collect.SetIndexInArray(i);
+				child.GetComponent<Collectable>().SetIndexInArray(i);
 			}
 			if(child.tag=="Breakable"){
-				Breakable Break = child.GetComponent<Breakable>();
-				Break.SetIndexInArray(i);
+				child.GetComponent<Breakable>().SetIndexInArray(i);
 			}else if(child.tag=="Enemy"){
-				Enemy ColEnemy = child.GetComponent<Enemy>();
-				ColEnemy.SetIndexInArray(i);
+				child.GetComponent<Enemy>().SetIndexInArray(i);
 			}else if(child.tag=="Effect"){
-				PlayOnceAnimEffect Efct = child.GetComponent<PlayOnceAnimEffect>();
-				Efct.SetIndexInArray(i);
+				child.GetComponent<PlayOnceAnimEffect>().SetIndexInArray(i);
 			}else if(child.tag=="FireBall"){
-				FireBall Fire = child.GetComponent<FireBall>();
-				Fire.SetIndexInArray(i);
+				child.GetComponent<FireBall>().SetIndexInArray(i);
 				LaunchCounterMax = 6 + AddedLaunchCounterFrequencyFireBallsMax;
 				LaunchCounterMin = 3 + AddedLaunchCounterFrequencyFireBallsMax;
 				if(PlayerPrefs.GetInt ("CurrentLevelIndex")>(30-1)){
@@ -69,8 +64,7 @@ public class LevelObjectLauncher : MonoBehaviour {
 					LaunchCounterMin -= (PlayerPrefs.GetInt ("CurrentLevelIndex")-(30f-1f))/(60f/2f)*AddedLaunchCounterFrequencyFireBallsMax;
 				}
 			}else if(child.tag=="Arrow"){
-				Arrow Aro = child.GetComponent<Arrow>();
-				Aro.SetIndexInArray(i);
+				child.GetComponent<Arrow>().SetIndexInArray(i);
 			}
 			i++;
 		}
@@ -179,13 +173,12 @@ public class LevelObjectLauncher : MonoBehaviour {
 		ProjectilesActivated[CurrentProjectileIndex] = true;
 		
 		if(CurrentProjectile.tag=="Enemy"){
-			Enemy Defender = CurrentProjectile.GetComponent<Enemy>();
-			Defender.GetWeaponWieldedByEnemyScript().Activate();
-			Defender.ChooseRandomWeapon();
-			Defender.GetWeaponWieldedByEnemyScript().ActivateWeaponTrail();
+			Enemy EnemyScript = CurrentProjectile.GetComponent<Enemy>();
+			EnemyScript.GetWeaponWieldedByEnemyScript().Activate();
+			EnemyScript.ChooseRandomWeapon();
+			EnemyScript.GetWeaponWieldedByEnemyScript().ActivateWeaponTrail();
 		}else if(CurrentProjectile.tag=="Effect"){
-			PlayOnceAnimEffect Effct = CurrentProjectile.GetComponent<PlayOnceAnimEffect>();
-			Effct.Activate(ProjectileScale);
+			CurrentProjectile.GetComponent<PlayOnceAnimEffect>().Activate(ProjectileScale);
 		}
 		AmountOfProjectilesActive++;
 	}
