@@ -44,11 +44,11 @@ public class FloatObject : MonoBehaviour
 		{
 			if (BuoyancyPointIndex%2==0)
 			{
-				CurrentBuoyancyPointPosition=new Vector3(BuoyancyCentreOffset.x+((float)BuoyancyPointIndex/DividePosChangeBy), BuoyancyCentreOffset.y, BuoyancyCentreOffset.z);
+				CurrentBuoyancyPointPosition=new Vector3(BuoyancyCentreOffset.x+(BuoyancyPointIndex/DividePosChangeBy), BuoyancyCentreOffset.y, BuoyancyCentreOffset.z);
 			}
 			else
 			{
-				CurrentBuoyancyPointPosition=new Vector3(BuoyancyCentreOffset.x-((float)BuoyancyPointIndex/DividePosChangeBy), BuoyancyCentreOffset.y, BuoyancyCentreOffset.z);
+				CurrentBuoyancyPointPosition=new Vector3(BuoyancyCentreOffset.x-(BuoyancyPointIndex/DividePosChangeBy), BuoyancyCentreOffset.y, BuoyancyCentreOffset.z);
 				
 			}
 			

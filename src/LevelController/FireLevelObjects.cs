@@ -66,7 +66,7 @@ public class FireLevelObjects : MonoBehaviour
 				OminousSprites[i].gameObject.SetActive(true);
 			}
 			
-			OminousAlphaPercentage=((float)(LevelIndex-19)/40f);
+			OminousAlphaPercentage=((LevelIndex-19)/40f);
 			
 			for (int i=0; i<OminousSprites.Length; i++)
 			{

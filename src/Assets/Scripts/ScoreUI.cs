@@ -206,7 +206,7 @@ public class ScoreUI : MonoBehaviour
 	{
 		if (ScoreVisible < ScoreDuringLevel) {
 			
-			ScoreVisible += Mathf.CeilToInt((float)ScorePerSecond * DeltaTimeReal);
+			ScoreVisible += Mathf.CeilToInt(ScorePerSecond * DeltaTimeReal);
 
 			if (ScoreVisible > ScoreDuringLevel) {
 				ScoreVisible = ScoreDuringLevel;
@@ -223,12 +223,12 @@ public class ScoreUI : MonoBehaviour
 			
 			float DivideBySeconds = 3.5f;
 			
-			float ReduceScorePerSecond = ((float)ScoreDuringLevel / DivideBySeconds);
+			float ReduceScorePerSecond = (ScoreDuringLevel / DivideBySeconds);
 			
-			ScoreVisible -= Mathf.CeilToInt((float)ReduceScorePerSecond * DeltaTimeReal);
+			ScoreVisible -= Mathf.CeilToInt(ReduceScorePerSecond * DeltaTimeReal);
 			
 			if ((ScoreDuringLevel - ScoreVisible) < ScoreDuringLevel * 1.0f) {
-				UnloadShine.transform.localScale = UnloadShineOriginalScale + UnloadShineOriginalScale * (((ScoreDuringLevel - (ScoreVisible*1.0f)) / (float)ScoreDuringLevel) * UnloadShineMaxAddedScale);
+				UnloadShine.transform.localScale = UnloadShineOriginalScale + UnloadShineOriginalScale * (((ScoreDuringLevel - (ScoreVisible*1.0f)) / ScoreDuringLevel) * UnloadShineMaxAddedScale);
 			}
 		}
 		else {
